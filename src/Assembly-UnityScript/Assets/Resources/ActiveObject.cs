@@ -1,0 +1,5 @@
+public interface ActiveObject
+{
+	bool active();
+	bool deactive();
+}

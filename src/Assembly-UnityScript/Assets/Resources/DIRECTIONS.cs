@@ -1,0 +1,10 @@
+using System;
+
+[Serializable]
+public enum DIRECTIONS
+{
+	UP,
+	DOWN,
+	LEFT,
+	RIGHT,
+}

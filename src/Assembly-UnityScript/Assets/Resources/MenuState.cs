@@ -1,0 +1,10 @@
+using System;
+
+[Serializable]
+internal enum MenuState
+{
+	Main,
+	Load,
+	LevelSelect,
+	Controls,
+}

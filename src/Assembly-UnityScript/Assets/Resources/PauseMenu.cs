@@ -1,0 +1,10 @@
+using System;
+
+[Serializable]
+internal enum PauseMenuState
+{
+	Unpaused,
+	Pause,
+	LevelSelect,
+	Options,
+}

@@ -1,0 +1,10 @@
+using System;
+
+[Serializable]
+public enum StartMenuScreens
+{
+	mainMenu,
+	levelSelectMenu,
+	optionMenu,
+	eraseMenu,
+}

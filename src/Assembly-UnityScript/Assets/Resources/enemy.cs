@@ -1,0 +1,7 @@
+public interface enemy
+{
+	void moveAround();
+	void attackPlayer();
+	float manhattanDis();
+	bool awakeCheck();
+}

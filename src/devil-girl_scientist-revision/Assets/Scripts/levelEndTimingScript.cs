@@ -1,0 +1,50 @@
+using UnityEngine;
+using UnityEngine.UI;
+using System.Collections;
+
+[System.Serializable]
+public class levelEndTimingScript : MonoBehaviour
+{
+	public float timing;
+	Image imageScript;
+	Animator animatorScript;
+	levelEnderScript levelEnder;
+	int imageIndex;
+	bool startTimerBool;
+	SoundController sound;
+
+	// Use this for initialization
+	public void Start ()
+	{
+		sound = (SoundController)GameObject.Find ("SoundControllerObj").GetComponent (typeof(SoundController));
+		imageScript = (Image)GetComponent (typeof(Image));
+		animatorScript = (Animator)GetComponent (typeof(Animator));
+		imageScript.enabled = false;
+		animatorScript.enabled = false;
+		startTimerBool = false;
+		levelEnder = (levelEnderScript)GameObject.Find ("levelEnder").GetComponent (typeof(levelEnderScript));
+		StartCoroutine (WaitForRealSeconds (timing));
+	}
+
+	public void StartTimer (int i)
+	{
+		imageIndex = i;
+		startTimerBool = true;
+	}
+
+	public IEnumerator WaitForRealSeconds (float waitTime)
+	{
+		yield return new WaitForSeconds (waitTime);
+		imageScript.enabled = true;
+		animatorScript.enabled = true;
+		enabled = false;
+		if (imageIndex == 2) {
+			animatorScript.Play ("goldStarAnim");
+			sound.mm_dingSound ();
+		} else if (imageIndex == 1) {
+			animatorScript.Play ("blueStarAnim");
+			imageScript.overrideSprite = levelEnder.starSprite [1];
+		}
+
+	}
+}
