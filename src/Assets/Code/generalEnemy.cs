@@ -119,6 +119,10 @@ public class generalEnemy : MonoBehaviour
 	{
     }
 
+    public virtual void moveAround()
+	{
+    }
+
     public virtual void touchingWhite()
 	{
         touchingWhiteAmount++;

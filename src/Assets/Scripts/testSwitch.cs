@@ -2,7 +2,7 @@ using UnityEngine;
 
 [System.Serializable]
 public class targetSwitch : Switchable {
-    public override void  OnCollisionEnter2D ( Collision2D other   ){
+    public virtual void  OnCollisionEnter2D ( Collision2D other   ){
     	if(other.gameObject.tag=="bullet" && switchOn){
     		//delete bullet
     		Destroy(other.gameObject);

@@ -49,6 +49,9 @@ public class toySpawner : MonoBehaviour, ActiveObject {
         switchLightObj.setLight(toySpawnerOn && checkForFire());
     }
     
+    public bool  active (){ handleSignal(true); return toySpawnerOn; }
+    public bool  deactive (){ handleSignal(false); return toySpawnerOn; }
+    
     public void  Update (){
         gap -= Time.deltaTime;
         if (toySpawnerOn && gap <= 0){

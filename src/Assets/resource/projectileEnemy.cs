@@ -70,12 +70,12 @@ public class projectileEnemy : generalEnemy, enemy
 	
     }
     
-    public override void rotateGun()
+    public virtual void rotateGun()
     {
         turretGun.localEulerAngles = new Vector3(0, 0, getAngle());
     }
     
-    public override float getAngle()
+    public virtual float getAngle()
     {
         //Getting the TANgent
         Vector2 relative = new Vector2(0, 0);

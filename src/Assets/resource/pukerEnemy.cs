@@ -32,7 +32,7 @@ public class pukerEnemy : generalEnemy, enemy
         pukeForce = 3f;
     }
 
-    public override void Awake()
+    public virtual void Awake()
     {
         
     }

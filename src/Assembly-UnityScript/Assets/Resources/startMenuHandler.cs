@@ -337,6 +337,34 @@ public partial class startMenuHandler : MonoBehaviour
 		ProgressAndPrefs.SaveControlScheme("LeftStick");
 	}
 	
+	public virtual void changeToHotCoreAssets() {
+		swapAssets(normalAssets, hotCoreAssets, 1);
+	}
+	
+	public virtual void changeToOriginalAssets() {
+		swapAssets(hotCoreAssets, normalAssets, 0);
+	}
+	
+	private void swapAssets(Sprite[] fromAssets, Sprite[] toAssets, int backgroundIndex) {
+		if (fromAssets != null && toAssets != null) {
+			Object[] images = FindObjectsOfType(typeof(Image));
+			Image image;
+			for (int a = 0, b = images.Length; a < b; a++) {
+				image = (Image)images[a];
+				for (int i = 0, il = Math.Min(fromAssets.Length, toAssets.Length); i < il; i++) {
+					if (fromAssets[i] != null && image.sprite == fromAssets[i]) {
+						image.sprite = toAssets[i];
+						break;
+					}
+				}
+			}
+		}
+		GameObject bg = GameObject.Find("bg");
+		if (bg != null && backgroundMaterials != null && backgroundIndex < backgroundMaterials.Length) {
+			((Renderer)bg.GetComponent<Renderer>()).material.SetTexture("_MainTex", backgroundMaterials[backgroundIndex]);
+		}
+	}
+	
 	private bool hotCoreMode;
 	
 	private GameObject mainPanel;

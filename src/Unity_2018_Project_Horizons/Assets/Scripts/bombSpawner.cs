@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 
 [Serializable]
-public class bombSpawner : ActiveObject
+public class bombSpawner : MonoBehaviour, ActiveObject
 {
 
     public float spawnDistance = 1.5f;
@@ -29,7 +29,7 @@ public class bombSpawner : ActiveObject
     private switchLightScript switchLightObj;
     private SoundController sound;
     
-    public override void Start()
+    public virtual void Start()
     {
         currentEnemyAmount = enemiesToSpawn;
         gap = timeGap;
@@ -42,13 +42,16 @@ public class bombSpawner : ActiveObject
         sound = (SoundController)GameObject.Find("SoundControllerObj").GetComponent(typeof(SoundController));
     }
 
-    public override void handleSignal(bool signalType)
+    public virtual void handleSignal(bool signalType)
     {
         bombSpawnerOn = signalType;
         switchLightObj.setLight(bombSpawnerOn && checkForFire());
     }
 
-    public override void Update()
+    public virtual bool active() { handleSignal(true); return bombSpawnerOn; }
+    public virtual bool deactive() { handleSignal(false); return bombSpawnerOn; }
+
+    public virtual void Update()
     {
         gap -= Time.deltaTime;
 
@@ -87,7 +90,7 @@ public class bombSpawner : ActiveObject
         }
 
     }
-	public override bool checkForFire ()
+	public virtual bool checkForFire ()
     {
         float boxCastScale = 0.3f * transform.localScale.x;
         Vector2 boxSize = new Vector2(boxCastScale, boxCastScale);

@@ -51,6 +51,9 @@ public class gooGenerator : MonoBehaviour, ActiveObject
 		}
 	}
 
+	public bool active () { handleSignal (true); return faucetOn; }
+	public bool deactive () { handleSignal (false); return faucetOn; }
+
 	public void FixedUpdate ()
 	{
 		if (faucetOn) {

@@ -1,0 +1,155 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class CharacterController2Djs : MonoBehaviour
+{
+	public Vector3 velocity;
+	public bool below;
+	public bool maybeDie;
+	private float skinWidth;
+	private BoxCollider2D boxCollider;
+	
+	public CharacterController2Djs()
+	{
+		this.skinWidth = 0.02f;
+	}
+	
+	public virtual bool isGrounded
+	{
+		get { return this.below; }
+	}
+	
+	public virtual bool canJump
+	{
+		get { return this.below; }
+	}
+	
+	public virtual void Awake()
+	{
+		this.boxCollider = (BoxCollider2D)this.GetComponent(typeof(BoxCollider2D));
+	}
+	
+	public virtual void move(Vector3 deltaMovement)
+	{
+		Vector3 startPosition = this.transform.position;
+		this.below = false;
+		if (deltaMovement.x != 0)
+		{
+			float dirX = (deltaMovement.x > 0 ? 1f : -1f);
+			bool hitX = false;
+			deltaMovement.x = dirX * this.castMove(new Vector2(dirX, 0), Mathf.Abs(deltaMovement.x), ref hitX);
+			this.transform.position = new Vector3(this.transform.position.x + deltaMovement.x, this.transform.position.y, this.transform.position.z);
+		}
+		// cast down even when not moving, so standing on the ground stays grounded
+		float dirY = (deltaMovement.y > 0 ? 1f : -1f);
+		bool hitY = false;
+		deltaMovement.y = dirY * this.castMove(new Vector2(0, dirY), Mathf.Abs(deltaMovement.y), ref hitY);
+		this.transform.position = new Vector3(this.transform.position.x, this.transform.position.y + deltaMovement.y, this.transform.position.z);
+		if (hitY && dirY < 0)
+		{
+			this.below = true;
+		}
+		if (Time.deltaTime > 0)
+		{
+			this.velocity = (this.transform.position - startPosition) / Time.deltaTime;
+		}
+	}
+	
+	private float castMove(Vector2 direction, float distance, ref bool hitSomething)
+	{
+		if (this.boxCollider == null)
+		{
+			this.boxCollider = (BoxCollider2D)this.GetComponent(typeof(BoxCollider2D));
+			if (this.boxCollider == null)
+			{
+				return distance;
+			}
+		}
+		Vector3 scale = this.transform.lossyScale;
+		Vector2 centre = new Vector2(this.transform.position.x + this.boxCollider.offset.x * scale.x, this.transform.position.y + this.boxCollider.offset.y * scale.y);
+		float halfX = Mathf.Abs(this.boxCollider.size.x * scale.x) / 2;
+		float halfY = Mathf.Abs(this.boxCollider.size.y * scale.y) / 2;
+		float halfAlong = (direction.x != 0 ? halfX : halfY);
+		float halfAcross = (direction.x != 0 ? halfY : halfX) - this.skinWidth;
+		if (halfAcross < 0)
+		{
+			halfAcross = 0;
+		}
+		Vector2 across = new Vector2(Mathf.Abs(direction.y), Mathf.Abs(direction.x));
+		float rayLength = halfAlong + distance + this.skinWidth * 2;
+		
+		// three rays across the leading face, from the box's centre line
+		RaycastHit2D[] firstHits = new RaycastHit2D[3];
+		float nearest = rayLength;
+		for (int i = 0; i < 3; i++)
+		{
+			Vector2 origin = centre + across * (halfAcross * (i - 1));
+			RaycastHit2D[] hits = Physics2D.RaycastAll(origin, direction, rayLength);
+			for (int j = 0; j < hits.Length; j++)
+			{
+				if (hits[j].collider == null || hits[j].collider.isTrigger || this.isOwnCollider(hits[j].collider))
+				{
+					continue;
+				}
+				firstHits[i] = hits[j];
+				if (hits[j].distance < nearest)
+				{
+					nearest = hits[j].distance;
+				}
+				break;
+			}
+		}
+		
+		float moved = distance;
+		if (firstHits[0] || firstHits[1] || firstHits[2])
+		{
+			hitSomething = true;
+			moved = nearest - halfAlong - this.skinWidth;
+			if (moved < 0)
+			{
+				moved = 0;
+			}
+			if (moved > distance)
+			{
+				moved = distance;
+			}
+		}
+		
+		// tell our scripts about what we ran into, once each
+		for (int i = 0; i < 3; i++)
+		{
+			if (!firstHits[i] || firstHits[i].distance > nearest + this.skinWidth)
+			{
+				continue;
+			}
+			bool sent = false;
+			for (int k = 0; k < i; k++)
+			{
+				if (firstHits[k] && firstHits[k].distance <= nearest + this.skinWidth && firstHits[k].collider == firstHits[i].collider)
+				{
+					sent = true;
+				}
+			}
+			if (!sent)
+			{
+				this.gameObject.SendMessage("onControllerCollider", firstHits[i], SendMessageOptions.DontRequireReceiver);
+			}
+		}
+		return moved;
+	}
+	
+	private bool isOwnCollider(Collider2D col)
+	{
+		Transform t = col.transform;
+		while (t != null)
+		{
+			if (t == this.transform)
+			{
+				return true;
+			}
+			t = t.parent;
+		}
+		return false;
+	}
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+[System.Serializable]
+public class IK : MonoBehaviour {
+    public Transform leftHandObj;
+    public Transform rightHandObj;
+}

@@ -1,0 +1,78 @@
+// Stand-in for the Unity engine: uGUI, the event system and UnityEvent keep state; the host clicks buttons by invoking onClick.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine.Events
+{
+	public delegate void UnityAction();
+	public delegate void UnityAction<T0, T1>(T0 a, T1 b);
+	public class UnityEvent
+	{
+		readonly List<UnityAction> listeners = new List<UnityAction>();
+		public void AddListener(UnityAction call) { listeners.Add(call); }
+		public void RemoveListener(UnityAction call) { listeners.Remove(call); }
+		public void RemoveAllListeners() { listeners.Clear(); }
+		public int GetListenerCount() { return listeners.Count; }
+		public void Invoke() { foreach (UnityAction a in listeners.ToArray()) a(); }
+	}
+}
+
+namespace UnityEngine.EventSystems
+{
+	public class UIBehaviour : MonoBehaviour { }
+	public class EventSystem : UIBehaviour
+	{
+		static EventSystem currentValue;
+		public GameObject firstSelectedGameObject;
+		public GameObject currentSelectedGameObject { get; private set; }
+		public static EventSystem current { get { return currentValue != null ? currentValue : null; } set { currentValue = value; } }
+		public virtual void Awake() { currentValue = this; }
+		public void SetSelectedGameObject(GameObject selected) { currentSelectedGameObject = selected; }
+	}
+}
+
+namespace UnityEngine.UI
+{
+	using UnityEngine.EventSystems;
+	using UnityEngine.Events;
+
+	public class Graphic : UIBehaviour
+	{
+		public Color color = Color.white;
+		public Material material;
+	}
+	public class MaskableGraphic : Graphic { }
+	public class Image : MaskableGraphic
+	{
+		public Sprite sprite;
+		public Sprite overrideSprite;
+		public float fillAmount = 1f;
+	}
+	public class Text : MaskableGraphic
+	{
+		public string text = "";
+		public int fontSize = 14;
+		public Font font;
+		public TextAnchor alignment;
+	}
+	public class Selectable : UIBehaviour
+	{
+		public bool interactable = true;
+		public Graphic targetGraphic;
+		public virtual void Select() { if (EventSystem.current != null) EventSystem.current.SetSelectedGameObject(gameObject); }
+	}
+	public class Button : Selectable
+	{
+		public class ButtonClickedEvent : UnityEvent { }
+		public ButtonClickedEvent onClick = new ButtonClickedEvent();
+		// What a click does: the listeners run when the button can be pressed.
+		public void Press() { if (interactable && isActiveAndEnabled) onClick.Invoke(); }
+	}
+	public class Canvas : Behaviour { }
+}
+
+namespace UnityEngine.Audio
+{
+	public class AudioMixer : Object { }
+	public class AudioMixerGroup : Object { }
+}

@@ -1,0 +1,50 @@
+// Stand-in for Unity's UnityScript and Boo runtime: the few helpers that the converted scripts call.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace Boo.Lang
+{
+	public class List<T> : System.Collections.Generic.List<T> { }
+}
+
+namespace Boo.Lang.Runtime
+{
+	public static class RuntimeServices
+	{
+		public static string op_Addition(object a, string b) { return a + b; }
+		public static string op_Addition(string a, object b) { return a + b; }
+		public static object Coerce(object value, Type type)
+		{
+			if (value == null || type.IsInstanceOfType(value)) return value;
+			return Convert.ChangeType(value, type);
+		}
+	}
+}
+
+namespace UnityScript.Lang
+{
+	public class Array : IEnumerable
+	{
+		readonly System.Collections.Generic.List<object> items;
+		public Array() { items = new System.Collections.Generic.List<object>(); }
+		public Array(params object[] values) { items = new System.Collections.Generic.List<object>(values); }
+		public object this[int index] { get { return items[index]; } set { items[index] = value; } }
+		public int length { get { return items.Count; } }
+		public int Length { get { return items.Count; } }
+		public void Add(object value) { items.Add(value); }
+		public void Push(object value) { items.Add(value); }
+		public IEnumerator GetEnumerator() { return items.GetEnumerator(); }
+	}
+
+	public static class UnityRuntimeServices
+	{
+		public static readonly IEnumerator EmptyEnumerator = new object[0].GetEnumerator();
+		public static IEnumerator GetEnumerator(object value)
+		{
+			if (value == null) return EmptyEnumerator;
+			if (value is IEnumerable e) return e.GetEnumerator();
+			return EmptyEnumerator;
+		}
+	}
+}
