@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public static partial class Scenes
+{
+	// Every other scene: one plain level.
+	static void Level(int index)
+	{
+		Common();
+	}
+}

@@ -1,0 +1,24 @@
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Starts a scene of the host with no saved data, and drives it as the host's commands do.
+public static class Game
+{
+	public static void Start(int scene)
+	{
+		PlayerPrefs.DeleteAll();
+		Player.Boot(scene);
+	}
+
+	public static void Run(params string[] commands)
+	{
+		foreach (string c in commands) Player.Run(c);
+	}
+
+	public static T Find<T>(string name) where T : Component
+	{
+		return (T)GameObject.Find(name).GetComponent(typeof(T));
+	}
+}
