@@ -19,6 +19,8 @@ namespace UnityEngine.Events
 
 namespace UnityEngine.EventSystems
 {
+	using UnityEngine.Events;
+
 	public class UIBehaviour : MonoBehaviour { }
 	public class EventSystem : UIBehaviour
 	{
@@ -27,7 +29,28 @@ namespace UnityEngine.EventSystems
 		public GameObject currentSelectedGameObject { get; private set; }
 		public static EventSystem current { get { return currentValue != null ? currentValue : null; } set { currentValue = value; } }
 		public virtual void Awake() { currentValue = this; }
-		public void SetSelectedGameObject(GameObject selected) { currentSelectedGameObject = selected; }
+		// As in Unity: a change of selection sends Deselect to the old object and Select to the new one.
+		public void SetSelectedGameObject(GameObject selected)
+		{
+			if (selected == currentSelectedGameObject) return;
+			GameObject old = currentSelectedGameObject;
+			currentSelectedGameObject = selected;
+			EventTrigger.Fire(old, EventTriggerType.Deselect);
+			EventTrigger.Fire(selected, EventTriggerType.Select);
+		}
+	}
+	public enum EventTriggerType { PointerEnter, PointerExit, PointerDown, PointerUp, PointerClick, Select, Deselect }
+	public class EventTrigger : MonoBehaviour
+	{
+		public class TriggerEvent : UnityEvent { }
+		public class Entry { public EventTriggerType eventID; public TriggerEvent callback = new TriggerEvent(); }
+		public List<Entry> triggers = new List<Entry>();
+		internal static void Fire(GameObject go, EventTriggerType id)
+		{
+			if (go == null) return;
+			foreach (EventTrigger t in go.GetComponents<EventTrigger>())
+				if (t.isActiveAndEnabled) foreach (Entry e in t.triggers.ToArray()) if (e.eventID == id) e.callback.Invoke();
+		}
 	}
 }
 
