@@ -13,12 +13,14 @@ public static partial class Scenes
 		SoundController sound = (SoundController)GameObject.Find("SoundControllerObj").GetComponent(typeof(SoundController));
 		GameObject canvas = Make("Canvas");
 		Add<Canvas>(canvas);
+		Image frame = Add<Image>(canvas);
 		startMenuHandler handler = Add<startMenuHandler>(canvas);
 		startMenuScript menu = Add<startMenuScript>(canvas);
 		Add<controllerMenuScript>(canvas);
 		handler.normalAssets = Blanks<Sprite>("normal", 2);
 		handler.hotCoreAssets = Blanks<Sprite>("hotCore", 2);
 		handler.backgroundMaterials = Blanks<Texture>("background", 2);
+		frame.sprite = handler.normalAssets[1];
 		Add<MeshRenderer>(Make("bg")).material.mainTexture = handler.backgroundMaterials[0];
 		List<Button> hotcore = new List<Button>();
 
