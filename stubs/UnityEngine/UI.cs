@@ -39,7 +39,7 @@ namespace UnityEngine.EventSystems
 			EventTrigger.Fire(selected, EventTriggerType.Select);
 		}
 	}
-	public enum EventTriggerType { PointerEnter, PointerExit, PointerDown, PointerUp, PointerClick, Select, Deselect }
+	public enum EventTriggerType { Select, Deselect }
 	public class EventTrigger : MonoBehaviour
 	{
 		public class TriggerEvent : UnityEvent { }
