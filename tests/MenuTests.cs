@@ -207,7 +207,7 @@ public class MenuTests
 		SpriteRenderer image = Scenes.Add<SpriteRenderer>(chooser.gameObject);
 		ObjectManager.go_buttonGraphic = graphics;
 		ProgressAndPrefs.SaveControlScheme(ProgressAndPrefs.MOUSEANDKEYBOARD_KEY);
-		Assert.True(ProgressAndPrefs.IsUsingMouseAndKeyboard());
+		Assert.Equal("MouseAndKeyboard", PlayerPrefs.GetString("ControlScheme"));
 		Assert.Same(chooser.keyboardSprite, image.sprite);
 		ProgressAndPrefs.SaveControlScheme(ProgressAndPrefs.LEFTSTICK_KEY);
 		Assert.Same(chooser.controllerSprite, image.sprite);
