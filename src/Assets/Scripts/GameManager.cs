@@ -171,7 +171,7 @@ public class GameManager : MonoBehaviour
             {
                 EventSystem.current.SetSelectedGameObject(GameObject.Find("respawn"));
             }
-            inputScript.SetMenuActive(1, 1, 0);
+            inputScript.SetMenuActive(2, 1, 0);
             deathMenuUp = true;
         }
 
