@@ -117,6 +117,9 @@ public class generalEnemy : MonoBehaviour
 
     public virtual void runToPlayer()
 	{
+        Rigidbody2D body = (Rigidbody2D)GetComponent(typeof(Rigidbody2D));
+        float dir = Mathf.Sign(playerPos.transform.position.x - transform.position.x);
+        body.velocity = new Vector2(Mathf.Clamp(body.velocity.x + dir * acceleration, -maxSpeed, maxSpeed), body.velocity.y);
     }
 
     public virtual void moveAround()
