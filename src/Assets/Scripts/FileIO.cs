@@ -11,7 +11,7 @@ public class FileIO : MonoBehaviour {
 		filePath = "SaveFile.txt";
 	}
 
-	public virtual void GameStart(){
+	public virtual void Start(){
 		CheckNew();
 		LoadFile();
 	}
