@@ -77,7 +77,8 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
-		public float volume = 1f;
+		float level = 1f;
+		public float volume { get { return level; } set { level = Mathf.Clamp01(value); } }
 		public float pitch = 1f;
 		public bool loop;
 		public bool mute;
