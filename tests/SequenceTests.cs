@@ -53,6 +53,19 @@ public class SequenceTests
 		return bomb;
 	}
 
+	static hangingLightsScript Lights(string name)
+	{
+		hangingLightsScript lights = Scenes.Add<hangingLightsScript>(Scenes.Make(name));
+		GameObject[] bulbs = new GameObject[3];
+		for (int i = 0; i < 3; i++) Scenes.Add<SpriteRenderer>(bulbs[i] = Scenes.Make("bulb" + i, lights.transform));
+		lights.bulbOne = bulbs[0];
+		lights.bulbTwo = bulbs[1];
+		lights.bulbThree = bulbs[2];
+		return lights;
+	}
+
+	static SpriteRenderer Bulb(hangingLightsScript lights, int i) { return (SpriteRenderer)lights.transform.GetChild(i).GetComponent(typeof(SpriteRenderer)); }
+
 	[Fact]
 	public void StartSequenceWalksThePlayerInAndTheTriggerHandsControlBack()
 	{
@@ -240,19 +253,6 @@ public class SequenceTests
 		}
 		finally { File.Delete("SaveFile.txt"); }
 	}
-
-	static hangingLightsScript Lights(string name)
-	{
-		hangingLightsScript lights = Scenes.Add<hangingLightsScript>(Scenes.Make(name));
-		GameObject[] bulbs = new GameObject[3];
-		for (int i = 0; i < 3; i++) Scenes.Add<SpriteRenderer>(bulbs[i] = Scenes.Make("bulb" + i, lights.transform));
-		lights.bulbOne = bulbs[0];
-		lights.bulbTwo = bulbs[1];
-		lights.bulbThree = bulbs[2];
-		return lights;
-	}
-
-	static SpriteRenderer Bulb(hangingLightsScript lights, int i) { return (SpriteRenderer)lights.transform.GetChild(i).GetComponent(typeof(SpriteRenderer)); }
 
 	[Fact]
 	public void SaveFileIsRemadeWhenEmptyAndReadWhenWritten()

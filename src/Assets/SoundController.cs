@@ -315,8 +315,7 @@ public class SoundController : MonoBehaviour
 
     public virtual void FixedUpdate()
     {
-        if (!gameEnded) mm_scanFaucets();
-        if (!gameEnded) mm_scanBombs();
+        if (!gameEnded) { mm_scanFaucets(); mm_scanBombs(); }
 
         if (fadeMusicOut) {
             if (musicVolume > 0) {
