@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 // Switches and their targets are placed in the host's plain level as a level designer would: a sprite, a box collider,
-// a light child and the script with its inspector values, awoken together once the scene holds them.
+// a light child and the script with its inspector values set before it wakes.
 public class SwitchTests
 {
 	static T Put<T>(string name, float x, Action<T> set = null) where T : Component
