@@ -68,7 +68,8 @@ public static class Player
 		return Report();
 	}
 
-	// What the physics engine sends when two objects meet: a trigger message if either collider is a trigger, else a collision.
+	// What the physics engine sends when two objects meet and stay in touch for a step: a trigger message if either collider
+	// is a trigger, else a collision; Enter, then Stay.
 	public static void Touch(string a, string b)
 	{
 		GameObject first = GameObject.Find(a), second = GameObject.Find(b);
@@ -83,11 +84,15 @@ public static class Player
 		{
 			first.SendMessage("OnTriggerEnter2D", two, SendMessageOptions.DontRequireReceiver);
 			second.SendMessage("OnTriggerEnter2D", one, SendMessageOptions.DontRequireReceiver);
+			first.SendMessage("OnTriggerStay2D", two, SendMessageOptions.DontRequireReceiver);
+			second.SendMessage("OnTriggerStay2D", one, SendMessageOptions.DontRequireReceiver);
 		}
 		else
 		{
 			first.SendMessage("OnCollisionEnter2D", new Collision2D { collider = two, otherCollider = one }, SendMessageOptions.DontRequireReceiver);
 			second.SendMessage("OnCollisionEnter2D", new Collision2D { collider = one, otherCollider = two }, SendMessageOptions.DontRequireReceiver);
+			first.SendMessage("OnCollisionStay2D", new Collision2D { collider = two, otherCollider = one }, SendMessageOptions.DontRequireReceiver);
+			second.SendMessage("OnCollisionStay2D", new Collision2D { collider = one, otherCollider = two }, SendMessageOptions.DontRequireReceiver);
 		}
 	}
 
