@@ -80,6 +80,18 @@ public static class Player
 	public static void Touch(GameObject first, GameObject second)
 	{
 		Collider2D one = (Collider2D)first.GetComponent(typeof(Collider2D)), two = (Collider2D)second.GetComponent(typeof(Collider2D));
+		Collider a = (Collider)first.GetComponent(typeof(Collider)), b = (Collider)second.GetComponent(typeof(Collider));
+		if (one == null && two == null && a != null && b != null)
+		{
+			// Two 3D colliders: the 3D physics engine's messages.
+			bool trigger = a.isTrigger || b.isTrigger;
+			foreach (string step in new[] { "Enter", "Stay" })
+			{
+				first.SendMessage((trigger ? "OnTrigger" : "OnCollision") + step, trigger ? (object)b : new Collision { collider = b }, SendMessageOptions.DontRequireReceiver);
+				second.SendMessage((trigger ? "OnTrigger" : "OnCollision") + step, trigger ? (object)a : new Collision { collider = a }, SendMessageOptions.DontRequireReceiver);
+			}
+			return;
+		}
 		if ((one != null && one.isTrigger) || (two != null && two.isTrigger))
 		{
 			first.SendMessage("OnTriggerEnter2D", two, SendMessageOptions.DontRequireReceiver);
