@@ -33,8 +33,10 @@ public static partial class Scenes
 		anim.gun = gunObject.transform;
 		Gun gun = Add<Gun>(gunObject);
 		gun.gooStorage = Add<GooStorage>(gunObject);
-		gun.gooStorage.white = 10;
+		gun.gooStorage.white = gun.gooStorage.tempWhite = 10;
 		gun.firingDist = 1;
+		gun.particleSideAirForce = gun.objectSideAirForce = gun.enemySideAirForce = 100;
+		gun.particleUpAirForce = gun.objectUpAirForce = gun.enemyUpAirForce = 50;
 		gun.player = player.transform;
 		gun.gunModel = Make("GunModel", character.transform).transform;
 		Add<MeshRenderer>(gun.gunModel.gameObject);
