@@ -19,9 +19,10 @@ public class GunTests
 	static string Sprite(Object o) => G(o).GetComponent<SpriteRenderer>().sprite.name;
 	static S State(string name) => Game.Find<DynamicParticle>(name).currentState;
 	static bool Fixed(Object o) => G(o).GetComponent<Rigidbody2D>() == null;
-	static (int, int) Goos() => (All<DynamicParticle>().Count(d => d.currentState == S.LAVA), All<DynamicParticle>().Count(d => d.currentState == S.WHITE));
+	static int Count(S state) => All<DynamicParticle>().Count(d => d.currentState == state);
+	static (int, int) Goos() => (Count(S.LAVA), Count(S.WHITE));
 
-	// Starts the level and runs past its fade-in, when the gun comes on.
+	// The level, past its fade-in: the gun is on.
 	static void Play() { Game.Start(4); Game.Run("frames 80"); }
 
 	static GameObject Place(string name, string tag, float x, float y, float w = 1, float h = 1)
@@ -97,7 +98,7 @@ public class GunTests
 		GameObject wall = Place("wall", "stationary", -5.8f, 1.2f, 0.4f, 2);
 		Game.Run("hold KeyboardS", "frames 1", "release KeyboardS", "frames 8");
 		Assert.Equal((1, 9), (All<BrickBehaviour>().Length, Ammo.white));
-		wall.tag = "bullet";
+		wall.tag = "bullet"; // a flying brick is not solid
 		Game.Run("hold KeyboardS", "frames 1");
 		Assert.Equal((2, 8), (All<BrickBehaviour>().Length, Ammo.white));
 		Assert.Empty(Engine.errors);
@@ -115,7 +116,7 @@ public class GunTests
 		Touch(melter, brick);
 		Game.Run("frames 1");
 		DynamicParticle goo = All<DynamicParticle>().Single();
-		Assert.True(brick == null && goo.currentState == S.WHITE);
+		Assert.True(brick == null && Count(S.WHITE) == 1);
 		Game.Run("frames 100");
 		Assert.True(melter == null && Cone("melter") != null);
 		Game.Run("release LClick", "hold KeyboardShift", "frames 2");
@@ -292,7 +293,7 @@ public class GunTests
 		Assert.Equal((2, 51), Goos());
 		Put<explodeGoo>(Scenes.Make("volcano")).gooPrefab = GooPrefab;
 		Game.Run("frames 25");
-		Assert.Equal(4, Goos().Item1);
+		Assert.Equal(4, Count(S.LAVA));
 	}
 
 	[Fact]
@@ -374,6 +375,6 @@ public class GunTests
 		Touch(letter, Goo("R"));
 		Game.Run("frames 1");
 		Assert.True(letter == null);
-		Assert.Equal(3, Goos().Item2);
+		Assert.Equal(3, Count(S.WHITE));
 	}
 }
