@@ -58,14 +58,6 @@ public class CharacterController2Djs : MonoBehaviour
 	
 	private float castMove(Vector2 direction, float distance, ref bool hitSomething)
 	{
-		if (this.boxCollider == null)
-		{
-			this.boxCollider = (BoxCollider2D)this.GetComponent(typeof(BoxCollider2D));
-			if (this.boxCollider == null)
-			{
-				return distance;
-			}
-		}
 		Vector3 scale = this.transform.lossyScale;
 		Vector2 centre = new Vector2(this.transform.position.x + this.boxCollider.offset.x * scale.x, this.transform.position.y + this.boxCollider.offset.y * scale.y);
 		float halfX = Mathf.Abs(this.boxCollider.size.x * scale.x) / 2;
