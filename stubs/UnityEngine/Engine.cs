@@ -294,6 +294,7 @@ namespace UnityEngine
 			pendingLevel = -1; pendingOps.Clear(); quit = false; awakeNow = true;
 			Time.timeScale = 1f; Time.timeExact = 0;
 			Input.Clear();
+			Random.InitState(1);
 			Debug.lines.Clear();
 		}
 
