@@ -111,7 +111,7 @@ public class EnemyTests
 		Assert.Equal(0, Goos);
 		puker.transform.position = At(-2.5f);
 		Game.Run("frames 1");
-		DynamicParticle spit = (DynamicParticle)GameObject.FindGameObjectWithTag("DynamicParticle").GetComponent(typeof(DynamicParticle));
+		DynamicParticle spit = (DynamicParticle)GameObject.FindGameObjectsWithTag("DynamicParticle")[0].GetComponent(typeof(DynamicParticle));
 		Assert.Equal(DynamicParticle.STATES.LAVA, spit.currentState);
 		Assert.Equal(At(-1.6f).x, spit.transform.position.x, 4);
 		Assert.True(Body(spit).velocity.x > 0 && Body(spit).velocity.y > 0);

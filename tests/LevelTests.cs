@@ -221,8 +221,8 @@ public class LevelTests
 		Assert.Equal("nextLevelButton", Selected);
 		Game.Run("frames 50");
 		Assert.True(Game.Find<Image>("Canvas/levelEndPanel/starImages1/star3").enabled);
-		Assert.True(Game.Find<Animator>("Canvas/levelEndPanel/starImages1/star3").IsPlaying("goldStarAnim"));
-		Assert.False(Game.Find<Animator>("Canvas/levelEndPanel/starImages2/star3").IsPlaying("goldStarAnim"));
+		Assert.True(Game.Find<Animator>("Canvas/levelEndPanel/starImages1/star3").GetCurrentAnimatorStateInfo(0).IsName("goldStarAnim"));
+		Assert.False(Game.Find<Animator>("Canvas/levelEndPanel/starImages2/star3").GetCurrentAnimatorStateInfo(0).IsName("goldStarAnim"));
 		Game.Run("click nextLevelButton", "frames 145");
 		Assert.Equal(5, Application.loadedLevel);
 		Game.Run("frames 10");

@@ -136,26 +136,6 @@ namespace UnityEngine
 			return co;
 		}
 
-		internal static void StopCoroutine(MonoBehaviour owner, object which)
-		{
-			foreach (Coroutine co in coroutines.Where(co => co.owner == owner && (which == null || co == which || co.routine == which
-				|| (which is string s && co.routine.GetType().Name.Contains("<" + s + ">")))).ToList())
-			{
-				co.done = true;
-				coroutines.Remove(co);
-			}
-		}
-
-		internal static IEnumerator InvokeLater(MonoBehaviour owner, string method, float time, float repeat)
-		{
-			yield return new WaitForSeconds(time);
-			do
-			{
-				Call(owner, method);
-				if (repeat >= 0) yield return new WaitForSeconds(repeat);
-			} while (repeat >= 0);
-		}
-
 		static void Step(Coroutine co)
 		{
 			co.steppedFrame = frameCount;

@@ -25,38 +25,28 @@ namespace UnityEngine
 		public Rect rect;
 	}
 	public class Font : Object { }
-	public class Shader : Object { }
 	public class Material : Object
 	{
 		readonly Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
 		public Color color = Color.white;
-		public Shader shader;
-		public Material() { }
-		public Material(Material source) { color = source.color; shader = source.shader; foreach (var t in source.textures) textures[t.Key] = t.Value; }
 		public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
 		public void SetTexture(string name, Texture t) { textures[name] = t; }
 		public Texture GetTexture(string name) { return textures.TryGetValue(name, out Texture t) ? t : null; }
-		public void SetColor(string name, Color c) { if (name == "_Color") color = c; }
 	}
 	public class Mesh : Object { public Vector3[] vertices = new Vector3[0]; }
-	public class MeshFilter : Component { public Mesh mesh = new Mesh(); public Mesh sharedMesh; }
+	public class MeshFilter : Component { public Mesh mesh = new Mesh(); }
 
 	public class Renderer : Component
 	{
 		public bool enabled = true;
 		Material materialValue;
-		public int sortingOrder;
-		public string sortingLayerName = "Default";
 		public Material material { get { return materialValue ?? (materialValue = new Material()); } set { materialValue = value; } }
-		public Material sharedMaterial { get { return material; } set { material = value; } }
-		public Material[] materials { get { return new[] { material }; } set { if (value.Length > 0) material = value[0]; } }
 		public Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
 	}
 	public class SpriteRenderer : Renderer
 	{
 		public Sprite sprite;
 		public Color color = Color.white;
-		public bool flipX, flipY;
 	}
 	public class MeshRenderer : Renderer { }
 	public class TextMesh : Component
@@ -81,22 +71,12 @@ namespace UnityEngine
 		public float volume { get { return level; } set { level = Mathf.Clamp01(value); } }
 		public float pitch = 1f;
 		public bool loop;
-		public bool mute;
-		public bool playOnAwake = true;
 		public float time;
 		public bool isPlaying;
-		public AudioClip lastOneShot;
 		public void Play() { isPlaying = clip != null; time = 0; }
-		public void Play(ulong delay) { Play(); }
 		public void Stop() { isPlaying = false; }
 		public void Pause() { isPlaying = false; }
-		public void UnPause() { isPlaying = clip != null; }
-		public void PlayOneShot(AudioClip c) { lastOneShot = c; }
-		public void PlayOneShot(AudioClip c, float volumeScale) { lastOneShot = c; }
-		public static void PlayClipAtPoint(AudioClip c, Vector3 position) { }
-		public static void PlayClipAtPoint(AudioClip c, Vector3 position, float volume) { }
 	}
-	public class AudioListener : Behaviour { public static float volume = 1f; }
 
 	public struct AnimatorStateInfo
 	{
@@ -104,11 +84,8 @@ namespace UnityEngine
 		public float normalizedTime;
 		public float length;
 		public int nameHash { get { return hash; } }
-		public int shortNameHash { get { return hash; } }
-		public int fullPathHash { get { return hash; } }
 		public bool IsName(string name) { return Animator.StringToHash(name) == hash; }
 	}
-	public enum AvatarIKGoal { LeftFoot, RightFoot, LeftHand, RightHand }
 	public class Animator : Behaviour
 	{
 		readonly Dictionary<int, object> parameters = new Dictionary<int, object>();
@@ -130,7 +107,6 @@ namespace UnityEngine
 		{
 			return new AnimatorStateInfo { hash = states.TryGetValue(layer, out int h) ? h : 0 };
 		}
-		public bool IsPlaying(string state) { return GetCurrentAnimatorStateInfo(0).IsName(state); }
 		public void SetFloat(string name, float v) { parameters[StringToHash(name)] = v; }
 		public void SetFloat(int id, float v) { parameters[id] = v; }
 		public float GetFloat(string name) { return GetFloat(StringToHash(name)); }
@@ -138,28 +114,16 @@ namespace UnityEngine
 		public void SetBool(string name, bool v) { parameters[StringToHash(name)] = v; }
 		public void SetBool(int id, bool v) { parameters[id] = v; }
 		public bool GetBool(string name) { return parameters.TryGetValue(StringToHash(name), out object v) && v is bool b && b; }
-		public void SetInteger(string name, int v) { parameters[StringToHash(name)] = v; }
-		public int GetInteger(string name) { return parameters.TryGetValue(StringToHash(name), out object v) && v is int i ? i : 0; }
 		public void SetTrigger(string name) { parameters[StringToHash(name)] = true; }
 		public void SetTrigger(int id) { parameters[id] = true; }
 		public void ResetTrigger(string name) { parameters[StringToHash(name)] = false; }
 		public bool IsInTransition(int layer) { return false; }
-		public bool GetTrigger(string name) { return GetBool(name); }
-		public void SetIKPosition(AvatarIKGoal goal, Vector3 position) { }
-		public void SetIKPositionWeight(AvatarIKGoal goal, float weight) { }
-		public void SetIKRotation(AvatarIKGoal goal, Quaternion rotation) { }
-		public void SetIKRotationWeight(AvatarIKGoal goal, float weight) { }
-		public void SetLookAtPosition(Vector3 position) { }
-		public void SetLookAtWeight(float weight) { }
 	}
-	public class Animation : Behaviour { public void Play() { } public void Play(string name) { } }
 
 	public class Camera : Behaviour
 	{
 		public float orthographicSize = 5f;
-		public bool orthographic = true;
 		public int cullingMask = -1;
-		public Color backgroundColor;
 		public static Camera main
 		{
 			get
@@ -179,17 +143,9 @@ namespace UnityEngine
 			Vector3 c = transform.position;
 			return new Vector3(c.x + (p.x - Screen.width / 2f) * unit, c.y + (p.y - Screen.height / 2f) * unit, c.z + p.z);
 		}
-		public Vector3 WorldToScreenPoint(Vector3 p)
-		{
-			float unit = 10f / Screen.height;
-			Vector3 c = transform.position;
-			return new Vector3((p.x - c.x) / unit + Screen.width / 2f, (p.y - c.y) / unit + Screen.height / 2f, p.z - c.z);
-		}
 	}
 
 	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
-	public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
-	public enum ScaleMode { StretchToFill, ScaleAndCrop, ScaleToFit }
 	public class GUIStyleState { public Color textColor = Color.black; public Texture2D background; }
 	public class GUIStyle
 	{
@@ -199,42 +155,19 @@ namespace UnityEngine
 		public TextAnchor alignment;
 		public int fontSize;
 		public Font font;
-		public FontStyle fontStyle;
-		public bool wordWrap;
-		public GUIStyle() { }
-		public GUIStyle(GUIStyle other) { alignment = other.alignment; fontSize = other.fontSize; font = other.font; fontStyle = other.fontStyle; wordWrap = other.wordWrap; normal.textColor = other.normal.textColor; }
-	}
-	public class GUIContent
-	{
-		public string text;
-		public Texture image;
-		public GUIContent(string text) { this.text = text; }
-		public GUIContent(Texture image) { this.image = image; }
 	}
 	public static class GUI
 	{
 		public static Color color = Color.white;
-		public static Color backgroundColor = Color.white;
 		public static int depth;
-		public static bool enabled = true;
-		static string nextControl, focused;
+		static string focused;
 		public static readonly List<string> labels = new List<string>();
-		public static bool Button(Rect r, string text) { return false; }
 		public static bool Button(Rect r, string text, GUIStyle style) { return false; }
-		public static bool Button(Rect r, Texture image) { return false; }
-		public static bool Button(Rect r, Texture image, GUIStyle style) { return false; }
-		public static bool Button(Rect r, GUIContent content) { return false; }
-		public static void Label(Rect r, string text) { labels.Add(text); }
 		public static void Label(Rect r, string text, GUIStyle style) { labels.Add(text); }
-		public static void Label(Rect r, Texture image) { }
-		public static void Box(Rect r, string text) { labels.Add(text); }
 		public static void DrawTexture(Rect r, Texture image) { }
-		public static void DrawTexture(Rect r, Texture image, ScaleMode mode) { }
 		public static string TextArea(Rect r, string text) { return text; }
-		public static string TextField(Rect r, string text) { return text; }
 		public static int SelectionGrid(Rect r, int selected, string[] texts, int xCount) { return selected; }
-		public static int SelectionGrid(Rect r, int selected, string[] texts, int xCount, GUIStyle style) { return selected; }
-		public static void SetNextControlName(string name) { nextControl = name; }
+		public static void SetNextControlName(string name) { }
 		public static void FocusControl(string name) { focused = name; }
 		public static string GetNameOfFocusedControl() { return focused ?? ""; }
 	}

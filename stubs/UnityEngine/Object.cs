@@ -13,8 +13,6 @@ namespace UnityEngine
 	public class RequireComponent : Attribute { public RequireComponent(Type t) { } }
 	[AttributeUsage(AttributeTargets.Field)]
 	public class HideInInspector : Attribute { }
-	[AttributeUsage(AttributeTargets.Field)]
-	public class SerializeField : Attribute { }
 
 	public class Object
 	{
@@ -23,7 +21,6 @@ namespace UnityEngine
 		internal bool destroyed;
 		public string name;
 
-		public int GetInstanceID() { return id; }
 		public override string ToString() { return name + " (" + GetType().Name + ")"; }
 		public override bool Equals(object o) { return this == (o as Object); }
 		public override int GetHashCode() { return id; }
@@ -41,7 +38,6 @@ namespace UnityEngine
 		public static void Destroy(Object o) { Engine.Destroy(o, 0f); }
 		public static void Destroy(Object o, float t) { Engine.Destroy(o, t); }
 		public static void DestroyImmediate(Object o) { Engine.DestroyNow(o); }
-		public static void DontDestroyOnLoad(Object o) { }
 
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Engine.Instantiate(original, position, rotation); }
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Engine.Instantiate(original, position, rotation); }
@@ -65,7 +61,6 @@ namespace UnityEngine
 			return (Object[])a;
 		}
 		public static Object FindObjectOfType(Type type) { Object[] all = FindObjectsOfType(type); return all.Length > 0 ? all[0] : null; }
-		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
 	}
 
 	public class GameObject : Object
@@ -130,7 +125,6 @@ namespace UnityEngine
 			return null;
 		}
 		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
-		public Component[] GetComponents(Type type) { return Typed(type, components.Where(c => type.IsInstanceOfType(c) && !c.destroyed)); }
 		public T[] GetComponents<T>() { return components.OfType<T>().ToArray(); }
 		public Component GetComponentInChildren(Type type)
 		{
@@ -142,15 +136,6 @@ namespace UnityEngine
 			}
 			return null;
 		}
-		public T GetComponentInChildren<T>() { return (T)(object)GetComponentInChildren(typeof(T)); }
-		public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
-		{
-			List<Component> found = new List<Component>();
-			foreach (GameObject go in transform.Descendants(true))
-				if (includeInactive || go.activeInHierarchy) found.AddRange(go.components.Where(c => type.IsInstanceOfType(c) && !c.destroyed));
-			return Typed(type, found);
-		}
-		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return GetComponentsInChildren(typeof(T), includeInactive).Cast<T>().ToArray(); }
 		public Component GetComponentInParent(Type type)
 		{
 			for (Transform t = transform; t != null; t = t.parent)
@@ -160,24 +145,11 @@ namespace UnityEngine
 			}
 			return null;
 		}
-		public T GetComponentInParent<T>() { return (T)(object)GetComponentInParent(typeof(T)); }
-
-		static Component[] Typed(Type type, IEnumerable<Component> list)
-		{
-			Component[] items = list.ToArray();
-			Array a = Array.CreateInstance(typeof(Component).IsAssignableFrom(type) ? type : typeof(Component), items.Length);
-			for (int i = 0; i < items.Length; i++) a.SetValue(items[i], i);
-			return (Component[])a;
-		}
 
 		public void SendMessage(string method) { Engine.SendMessage(this, method, null, false, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string method, object value) { Engine.SendMessage(this, method, value, true, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string method, SendMessageOptions options) { Engine.SendMessage(this, method, null, false, options); }
 		public void SendMessage(string method, object value, SendMessageOptions options) { Engine.SendMessage(this, method, value, true, options); }
-		public void BroadcastMessage(string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			foreach (GameObject go in transform.Descendants(true)) Engine.SendMessage(go, method, value, value != null, options);
-		}
 
 		public static GameObject Find(string name)
 		{
@@ -197,8 +169,6 @@ namespace UnityEngine
 			return null;
 		}
 		public static GameObject[] FindGameObjectsWithTag(string tag) { return Engine.SceneObjects().Where(g => g.tag == tag && g.activeInHierarchy).ToArray(); }
-		public static GameObject FindWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
-		public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
 	}
 
 	public class Component : Object
@@ -208,23 +178,16 @@ namespace UnityEngine
 		public Transform transform { get { return owner == null ? null : owner.transform; } }
 		public string tag { get { return owner.tag; } set { owner.tag = value; } }
 		public new string name { get { return owner.name; } set { owner.name = value; } }
-		public bool CompareTag(string t) { return owner.tag == t; }
 		public Component GetComponent(Type type) { return owner.GetComponent(type); }
 		public Component GetComponent(string type) { return owner.GetComponent(type); }
 		public T GetComponent<T>() { return owner.GetComponent<T>(); }
-		public Component[] GetComponents(Type type) { return owner.GetComponents(type); }
 		public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
 		public Component GetComponentInChildren(Type type) { return owner.GetComponentInChildren(type); }
-		public T GetComponentInChildren<T>() { return owner.GetComponentInChildren<T>(); }
-		public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) { return owner.GetComponentsInChildren(type, includeInactive); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return owner.GetComponentsInChildren<T>(includeInactive); }
 		public Component GetComponentInParent(Type type) { return owner.GetComponentInParent(type); }
-		public T GetComponentInParent<T>() { return owner.GetComponentInParent<T>(); }
 		public void SendMessage(string method) { owner.SendMessage(method); }
 		public void SendMessage(string method, object value) { owner.SendMessage(method, value); }
 		public void SendMessage(string method, SendMessageOptions options) { owner.SendMessage(method, options); }
 		public void SendMessage(string method, object value, SendMessageOptions options) { owner.SendMessage(method, value, options); }
-		public void BroadcastMessage(string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { owner.BroadcastMessage(method, value, options); }
 	}
 
 	public class Behaviour : Component
@@ -245,16 +208,7 @@ namespace UnityEngine
 
 	public class MonoBehaviour : Behaviour
 	{
-		public bool useGUILayout = true;
 		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
-		public Coroutine StartCoroutine(string method) { return Engine.StartCoroutine(this, Engine.Call(this, method) as IEnumerator); }
-		public Coroutine StartCoroutine_Auto(IEnumerator routine) { return StartCoroutine(routine); }
-		public void StopCoroutine(Coroutine routine) { Engine.StopCoroutine(this, routine); }
-		public void StopCoroutine(IEnumerator routine) { Engine.StopCoroutine(this, routine); }
-		public void StopCoroutine(string method) { Engine.StopCoroutine(this, method); }
-		public void StopAllCoroutines() { Engine.StopCoroutine(this, (object)null); }
-		public void Invoke(string method, float time) { StartCoroutine(Engine.InvokeLater(this, method, time, -1f)); }
-		public void InvokeRepeating(string method, float time, float repeat) { StartCoroutine(Engine.InvokeLater(this, method, time, repeat)); }
 		public static void print(object message) { Debug.Log(message); }
 	}
 
@@ -306,14 +260,10 @@ namespace UnityEngine
 		public Vector3 up { get { return rotation * Vector3.up; } }
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
 
-		public void Translate(Vector3 v) { position += rotation * v; }
-		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
 		public void Rotate(Vector3 euler) { localRotation = Quaternion.Euler(localRotation.eulerAngles + euler); }
 		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
 		public void Rotate(Vector3 axis, float angle) { Rotate(axis * angle); }
 		public Vector3 TransformDirection(Vector3 direction) { return rotation * direction; }
-		public Vector3 TransformPoint(Vector3 point) { return position + rotation * Vector3.Scale(point, lossyScale); }
-		public void LookAt(Transform target) { }
 
 		internal Transform FindDirect(string name)
 		{
@@ -331,7 +281,6 @@ namespace UnityEngine
 			return t;
 		}
 		public Transform FindChild(string path) { return Find(path); }
-		public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t.parentValue) if (t == p) return true; return false; }
 		public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 
 		internal IEnumerable<GameObject> Descendants(bool self)

@@ -14,13 +14,10 @@ namespace UnityEngine
 		public float mass = 1f;
 		public float gravityScale = 1f;
 		public bool isKinematic;
-		public float angularVelocity;
-		public float drag;
 		public bool fixedAngle;
 		public CollisionDetectionMode2D collisionDetectionMode;
 		public void AddForce(Vector2 force) { AddForce(force, ForceMode2D.Force); }
 		public void AddForce(Vector2 force, ForceMode2D mode) { velocity += mode == ForceMode2D.Impulse ? force / mass : force / mass * Time.fixedDeltaTime; }
-		public Vector2 position { get { return transform.position; } }
 	}
 
 	public struct Bounds
@@ -61,13 +58,10 @@ namespace UnityEngine
 		internal override Vector2 LocalSize { get { return new Vector2(radius * 2, radius * 2); } }
 	}
 
-	public class PolygonCollider2D : Collider2D { }
-
 	public class Collision2D
 	{
 		public Collider2D collider;
 		public Collider2D otherCollider;
-		public Vector2 relativeVelocity;
 		public GameObject gameObject { get { return collider == null ? null : collider.gameObject; } }
 		public Transform transform { get { return collider == null ? null : collider.transform; } }
 		public Rigidbody2D rigidbody { get { return collider == null ? null : collider.attachedRigidbody; } }
@@ -79,7 +73,6 @@ namespace UnityEngine
 		public Vector2 point;
 		public Vector2 normal;
 		public float distance;
-		public float fraction;
 		public Transform transform { get { return collider == null ? null : collider.transform; } }
 		public Rigidbody2D rigidbody { get { return collider == null ? null : collider.attachedRigidbody; } }
 		public static implicit operator bool(RaycastHit2D hit) { return hit.collider != null; }
@@ -88,7 +81,6 @@ namespace UnityEngine
 	public static class Physics2D
 	{
 		public const int DefaultRaycastLayers = ~(1 << 2);
-		public static Vector2 gravity = new Vector2(0, -9.81f);
 
 		static IEnumerable<Collider2D> Colliders(int layerMask)
 		{
@@ -131,7 +123,7 @@ namespace UnityEngine
 			foreach (Collider2D c in Colliders(layerMask))
 			{
 				float t = Enter(origin, dir, c.bounds, distance, out Vector2 normal);
-				if (t >= 0) hits.Add(new RaycastHit2D { collider = c, distance = t, point = origin + dir * t, normal = normal, fraction = distance > 0 ? t / distance : 0 });
+				if (t >= 0) hits.Add(new RaycastHit2D { collider = c, distance = t, point = origin + dir * t, normal = normal });
 			}
 			return hits.OrderBy(h => h.distance).ToArray();
 		}
@@ -152,14 +144,9 @@ namespace UnityEngine
 				Bounds b = c.bounds;
 				Bounds grown = new Bounds(b.center, b.size + new Vector3(Mathf.Abs(size.x), Mathf.Abs(size.y), 0));
 				float t = Enter(origin, dir, grown, distance, out Vector2 normal);
-				if (t >= 0) hits.Add(new RaycastHit2D { collider = c, distance = t, point = origin + dir * t, normal = normal, fraction = distance > 0 ? t / distance : 0 });
+				if (t >= 0) hits.Add(new RaycastHit2D { collider = c, distance = t, point = origin + dir * t, normal = normal });
 			}
 			return hits.OrderBy(h => h.distance).ToArray();
-		}
-
-		public static Collider2D OverlapPoint(Vector2 point, int layerMask = DefaultRaycastLayers)
-		{
-			return Colliders(layerMask).FirstOrDefault(c => { Bounds b = c.bounds; return point.x >= b.min.x && point.x <= b.max.x && point.y >= b.min.y && point.y <= b.max.y; });
 		}
 	}
 

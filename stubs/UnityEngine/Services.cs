@@ -15,7 +15,6 @@ namespace UnityEngine
 		public static float deltaTime { get { return 0.02f * timeScale; } }
 		public static float fixedDeltaTime { get { return 0.02f; } set { } }
 		public static float time { get { return (float)timeExact; } }
-		public static int frameCount { get { return Engine.frameCount; } }
 	}
 
 	public class AsyncOperation : YieldInstruction
@@ -31,9 +30,6 @@ namespace UnityEngine
 		public static int loadedLevel;
 		public static string loadedLevelName { get { return loadedLevel < sceneNames.Length ? sceneNames[loadedLevel] : ""; } }
 		public static int levelCount { get { return sceneNames.Length; } }
-		public static bool isPlaying { get { return true; } }
-		public static string dataPath { get { return Directory.GetCurrentDirectory(); } }
-		public static string persistentDataPath { get { return Directory.GetCurrentDirectory(); } }
 
 		public static void LoadLevel(int index)
 		{
@@ -57,15 +53,11 @@ namespace UnityEngine
 	{
 		public static readonly List<string> lines = new List<string>();
 		public static void Log(object message) { lines.Add(message == null ? "Null" : message.ToString()); }
-		public static void Log(object message, Object context) { Log(message); }
-		public static void LogWarning(object message) { Log(message); }
 		public static void LogError(object message) { Log("Error: " + message); Engine.errors.Add(message + ""); }
 		public static void LogException(Exception e) { LogError(e.GetType().Name + ": " + e.Message + "\n" + e.StackTrace); }
 		public static void DrawRay(Vector3 start, Vector3 dir) { }
 		public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
 		public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration) { }
-		public static void DrawLine(Vector3 start, Vector3 end) { }
-		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
 	}
 
 	public static class Screen
@@ -96,9 +88,7 @@ namespace UnityEngine
 		public static bool GetButton(string name) { return buttons.Contains(name); }
 		public static bool GetButtonDown(string name) { return buttons.Contains(name) && !lastButtons.Contains(name); }
 		public static bool GetButtonUp(string name) { return !buttons.Contains(name) && lastButtons.Contains(name); }
-		public static bool GetKey(KeyCode key) { return keys.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return keys.Contains(key) && !lastKeys.Contains(key); }
-		public static bool GetKeyUp(KeyCode key) { return !keys.Contains(key) && lastKeys.Contains(key); }
 		public static bool anyKey { get { return buttons.Count > 0 || keys.Count > 0; } }
 		public static string[] GetJoystickNames() { return joysticks; }
 	}
@@ -169,7 +159,6 @@ namespace UnityEngine
 	{
 		static System.Random rng = new System.Random(1);
 		public static void InitState(int seed) { rng = new System.Random(seed); }
-		public static float value { get { return (float)rng.NextDouble(); } }
 		public static float Range(float min, float max) { return min + (float)rng.NextDouble() * (max - min); }
 		public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }
 	}
@@ -187,7 +176,5 @@ namespace UnityEngine.SceneManagement
 	{
 		public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
 		internal static void RaiseLoaded(int index) { if (sceneLoaded != null) sceneLoaded(new Scene { buildIndex = index }, LoadSceneMode.Single); }
-		public static Scene GetActiveScene() { return new Scene { buildIndex = Application.loadedLevel }; }
-		public static void LoadScene(int index) { Application.LoadLevel(index); }
 	}
 }

@@ -10,9 +10,6 @@ namespace UnityEngine.Events
 	{
 		readonly List<UnityAction> listeners = new List<UnityAction>();
 		public void AddListener(UnityAction call) { listeners.Add(call); }
-		public void RemoveListener(UnityAction call) { listeners.Remove(call); }
-		public void RemoveAllListeners() { listeners.Clear(); }
-		public int GetListenerCount() { return listeners.Count; }
 		public void Invoke() { foreach (UnityAction a in listeners.ToArray()) a(); }
 	}
 }
@@ -27,7 +24,7 @@ namespace UnityEngine.EventSystems
 		static EventSystem currentValue;
 		public GameObject firstSelectedGameObject;
 		public GameObject currentSelectedGameObject { get; private set; }
-		public static EventSystem current { get { return currentValue != null ? currentValue : null; } set { currentValue = value; } }
+		public static EventSystem current { get { return currentValue != null ? currentValue : null; } }
 		public virtual void Awake() { currentValue = this; }
 		// As in Unity: a change of selection sends Deselect to the old object and Select to the new one.
 		public void SetSelectedGameObject(GameObject selected)
@@ -64,14 +61,13 @@ namespace UnityEngine.UI
 		public Color color = Color.white;
 		public Material material;
 	}
-	public class MaskableGraphic : Graphic { }
-	public class Image : MaskableGraphic
+	public class Image : Graphic
 	{
 		public Sprite sprite;
 		public Sprite overrideSprite;
 		public float fillAmount = 1f;
 	}
-	public class Text : MaskableGraphic
+	public class Text : Graphic
 	{
 		public string text = "";
 		public int fontSize = 14;
@@ -81,7 +77,6 @@ namespace UnityEngine.UI
 	public class Selectable : UIBehaviour
 	{
 		public bool interactable = true;
-		public Graphic targetGraphic;
 		public virtual void Select() { if (EventSystem.current != null) EventSystem.current.SetSelectedGameObject(gameObject); }
 	}
 	public class Button : Selectable
@@ -97,5 +92,4 @@ namespace UnityEngine.UI
 namespace UnityEngine.Audio
 {
 	public class AudioMixer : Object { }
-	public class AudioMixerGroup : Object { }
 }

@@ -27,13 +27,8 @@ namespace UnityScript.Lang
 	public class Array : IEnumerable
 	{
 		readonly System.Collections.Generic.List<object> items;
-		public Array() { items = new System.Collections.Generic.List<object>(); }
 		public Array(params object[] values) { items = new System.Collections.Generic.List<object>(values); }
 		public object this[int index] { get { return items[index]; } set { items[index] = value; } }
-		public int length { get { return items.Count; } }
-		public int Length { get { return items.Count; } }
-		public void Add(object value) { items.Add(value); }
-		public void Push(object value) { items.Add(value); }
 		public IEnumerator GetEnumerator() { return items.GetEnumerator(); }
 	}
 
