@@ -81,30 +81,13 @@ public static class Player
 	{
 		Collider2D one = (Collider2D)first.GetComponent(typeof(Collider2D)), two = (Collider2D)second.GetComponent(typeof(Collider2D));
 		Collider a = (Collider)first.GetComponent(typeof(Collider)), b = (Collider)second.GetComponent(typeof(Collider));
-		if (one == null && two == null && a != null && b != null)
+		bool flat = one != null || two != null || a == null || b == null;
+		bool trigger = flat ? (one != null && one.isTrigger) || (two != null && two.isTrigger) : a.isTrigger || b.isTrigger;
+		foreach (string step in new[] { "Enter", "Stay" })
 		{
-			// Two 3D colliders: the 3D physics engine's messages.
-			bool trigger = a.isTrigger || b.isTrigger;
-			foreach (string step in new[] { "Enter", "Stay" })
-			{
-				first.SendMessage((trigger ? "OnTrigger" : "OnCollision") + step, trigger ? (object)b : new Collision { collider = b }, SendMessageOptions.DontRequireReceiver);
-				second.SendMessage((trigger ? "OnTrigger" : "OnCollision") + step, trigger ? (object)a : new Collision { collider = a }, SendMessageOptions.DontRequireReceiver);
-			}
-			return;
-		}
-		if ((one != null && one.isTrigger) || (two != null && two.isTrigger))
-		{
-			first.SendMessage("OnTriggerEnter2D", two, SendMessageOptions.DontRequireReceiver);
-			second.SendMessage("OnTriggerEnter2D", one, SendMessageOptions.DontRequireReceiver);
-			first.SendMessage("OnTriggerStay2D", two, SendMessageOptions.DontRequireReceiver);
-			second.SendMessage("OnTriggerStay2D", one, SendMessageOptions.DontRequireReceiver);
-		}
-		else
-		{
-			first.SendMessage("OnCollisionEnter2D", new Collision2D { collider = two, otherCollider = one }, SendMessageOptions.DontRequireReceiver);
-			second.SendMessage("OnCollisionEnter2D", new Collision2D { collider = one, otherCollider = two }, SendMessageOptions.DontRequireReceiver);
-			first.SendMessage("OnCollisionStay2D", new Collision2D { collider = two, otherCollider = one }, SendMessageOptions.DontRequireReceiver);
-			second.SendMessage("OnCollisionStay2D", new Collision2D { collider = one, otherCollider = two }, SendMessageOptions.DontRequireReceiver);
+			string message = (trigger ? "OnTrigger" : "OnCollision") + step + (flat ? "2D" : "");
+			first.SendMessage(message, trigger ? (flat ? two : (object)b) : flat ? new Collision2D { collider = two, otherCollider = one } : new Collision { collider = b }, SendMessageOptions.DontRequireReceiver);
+			second.SendMessage(message, trigger ? (flat ? one : (object)a) : flat ? new Collision2D { collider = one, otherCollider = two } : new Collision { collider = a }, SendMessageOptions.DontRequireReceiver);
 		}
 	}
 
