@@ -29,7 +29,7 @@ namespace UnityEngine
 		static readonly HashSet<Component> started = new HashSet<Component>();
 		static readonly List<Coroutine> coroutines = new List<Coroutine>();
 		static readonly List<KeyValuePair<Object, double>> destroys = new List<KeyValuePair<Object, double>>();
-		static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
+		static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
 		internal static bool awakeNow = true;
 		internal static int pendingLevel = -1;
 		internal static List<AsyncOperation> pendingOps = new List<AsyncOperation>();
@@ -38,7 +38,7 @@ namespace UnityEngine
 		public static readonly List<string> errors = new List<string>();
 
 		internal static void Register(GameObject go) { scene.Add(go); }
-		public static IEnumerable<GameObject> SceneObjects() { return scene.Where(g => !g.destroyed).ToList(); }
+		public static IEnumerable<GameObject> SceneObjects() { return scene.ToList(); }
 
 		// Takes an object and its children out of the scene: the host keeps it as a prefab.
 		public static T MakePrefab<T>(T go) where T : GameObject
@@ -55,6 +55,12 @@ namespace UnityEngine
 			if (!(c is MonoBehaviour mb)) return;
 			Call(mb, "Awake");
 			if (mb.enabled && !mb.destroyed && mb.gameObject.activeInHierarchy) Call(mb, "OnEnable");
+		}
+
+		static void AwakenActive(GameObject go)
+		{
+			if (go.activeInHierarchy)
+				foreach (Component c in go.components.ToList()) Awaken(c);
 		}
 
 		internal static void Activated(GameObject go)
@@ -81,7 +87,7 @@ namespace UnityEngine
 
 		static MethodInfo Find(Type type, string name, int preferredArgs)
 		{
-			string key = type.FullName + ":" + name + ":" + preferredArgs;
+			var key = (type, name, preferredArgs);
 			if (methods.TryGetValue(key, out MethodInfo found)) return found;
 			for (Type t = type; t != null && t != typeof(MonoBehaviour) && found == null; t = t.BaseType)
 			{
@@ -169,9 +175,9 @@ namespace UnityEngine
 		{
 			foreach (GameObject go in scene.ToList())
 			{
-				if (go.destroyed || !go.activeInHierarchy) continue;
+				if (!go.activeInHierarchy) continue;
 				foreach (Component c in go.components.ToList())
-					if (c is MonoBehaviour mb && !mb.destroyed && mb.enabled && awoken.Contains(mb) && mb.gameObject.activeInHierarchy) yield return mb;
+					if (c is MonoBehaviour mb && !mb.destroyed && mb.enabled && awoken.Contains(mb)) yield return mb;
 			}
 		}
 
@@ -259,9 +265,7 @@ namespace UnityEngine
 			awakeNow = false;
 			try { SceneManagement.SceneManager.RaiseLoaded(level); }
 			finally { awakeNow = true; }
-			foreach (GameObject go in scene.ToList())
-				if (go.activeInHierarchy)
-					foreach (Component c in go.components.ToList()) Awaken(c);
+			foreach (GameObject go in scene.ToList()) AwakenActive(go);
 			foreach (AsyncOperation op in pendingOps) op.isDone = true;
 			pendingOps.Clear();
 		}
@@ -289,9 +293,7 @@ namespace UnityEngine
 			copy.transform.localRotation = rotation;
 			copy.SetActiveRaw(true);
 			foreach (GameObject each in copy.transform.Descendants(true)) { each.inScene = true; scene.Add(each); }
-			foreach (GameObject each in copy.transform.Descendants(true))
-				if (each.activeInHierarchy)
-					foreach (Component c in each.components.ToList()) Awaken(c);
+			foreach (GameObject each in copy.transform.Descendants(true)) AwakenActive(each);
 			return map[original];
 		}
 

@@ -155,12 +155,11 @@ namespace UnityEngine
 		{
 			if (name.Contains("/"))
 			{
-				string[] parts = name.Trim('/').Split('/');
+				string[] parts = name.Trim('/').Split('/', 2);
 				foreach (GameObject root in Engine.SceneObjects())
 				{
 					if (root.transform.parent != null || root.name != parts[0] || !root.activeInHierarchy) continue;
-					Transform t = root.transform;
-					for (int i = 1; i < parts.Length && t != null; i++) t = t.FindDirect(parts[i]);
+					Transform t = parts.Length == 1 ? root.transform : root.transform.Find(parts[1]);
 					if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
 				}
 				return null;
@@ -265,17 +264,12 @@ namespace UnityEngine
 		public void Rotate(Vector3 axis, float angle) { Rotate(axis * angle); }
 		public Vector3 TransformDirection(Vector3 direction) { return rotation * direction; }
 
-		internal Transform FindDirect(string name)
-		{
-			foreach (Transform c in children) if (c.gameObject.name == name && !c.destroyed) return c;
-			return null;
-		}
 		public Transform Find(string path)
 		{
 			Transform t = this;
 			foreach (string part in path.Split('/'))
 			{
-				t = t.FindDirect(part);
+				t = t.children.FirstOrDefault(c => c.gameObject.name == part && !c.destroyed);
 				if (t == null) return null;
 			}
 			return t;

@@ -116,16 +116,24 @@ namespace UnityEngine
 			return tMin;
 		}
 
-		public static RaycastHit2D[] RaycastAll(Vector2 origin, Vector2 direction, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
+		// A box of this size swept along a direction (a ray when the size is zero): every collider box it touches, nearest first.
+		static RaycastHit2D[] Cast(Vector2 origin, Vector2 size, Vector2 direction, float distance, int layerMask)
 		{
 			Vector2 dir = direction.normalized;
+			Vector3 grow = new Vector3(Mathf.Abs(size.x), Mathf.Abs(size.y), 0);
 			List<RaycastHit2D> hits = new List<RaycastHit2D>();
 			foreach (Collider2D c in Colliders(layerMask))
 			{
-				float t = Enter(origin, dir, c.bounds, distance, out Vector2 normal);
+				Bounds b = c.bounds;
+				float t = Enter(origin, dir, new Bounds(b.center, b.size + grow), distance, out Vector2 normal);
 				if (t >= 0) hits.Add(new RaycastHit2D { collider = c, distance = t, point = origin + dir * t, normal = normal });
 			}
 			return hits.OrderBy(h => h.distance).ToArray();
+		}
+
+		public static RaycastHit2D[] RaycastAll(Vector2 origin, Vector2 direction, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
+		{
+			return Cast(origin, Vector2.zero, direction, distance, layerMask);
 		}
 
 		public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
@@ -134,19 +142,9 @@ namespace UnityEngine
 			return hits.Length > 0 ? hits[0] : new RaycastHit2D();
 		}
 
-		// A box swept along a direction: every collider box it touches, nearest first.
 		public static RaycastHit2D[] BoxCastAll(Vector2 origin, Vector2 size, float angle, Vector2 direction, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
 		{
-			Vector2 dir = direction.normalized;
-			List<RaycastHit2D> hits = new List<RaycastHit2D>();
-			foreach (Collider2D c in Colliders(layerMask))
-			{
-				Bounds b = c.bounds;
-				Bounds grown = new Bounds(b.center, b.size + new Vector3(Mathf.Abs(size.x), Mathf.Abs(size.y), 0));
-				float t = Enter(origin, dir, grown, distance, out Vector2 normal);
-				if (t >= 0) hits.Add(new RaycastHit2D { collider = c, distance = t, point = origin + dir * t, normal = normal });
-			}
-			return hits.OrderBy(h => h.distance).ToArray();
+			return Cast(origin, size, direction, distance, layerMask);
 		}
 	}
 
