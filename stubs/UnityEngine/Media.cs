@@ -12,18 +12,11 @@ namespace UnityEngine
 	public class MovieTexture : Texture
 	{
 		public AudioClip audioClip;
-		public bool loop;
 		public bool isPlaying;
 		public MovieTexture() { width = 1920; height = 1080; }
 		public void Play() { isPlaying = true; }
-		public void Stop() { isPlaying = false; }
-		public void Pause() { isPlaying = false; }
 	}
-	public class Sprite : Object
-	{
-		public Texture2D texture;
-		public Rect rect;
-	}
+	public class Sprite : Object { }
 	public class Font : Object { }
 	public class Material : Object
 	{
@@ -99,23 +92,18 @@ namespace UnityEngine
 		}
 		public void Play(string state) { Play(StringToHash(state), -1); }
 		public void Play(string state, int layer) { Play(StringToHash(state), layer); }
-		public void Play(string state, int layer, float time) { Play(StringToHash(state), layer); }
 		public void Play(int hash) { Play(hash, -1); }
 		public void Play(int hash, int layer) { states[Math.Max(layer, 0)] = hash; }
-		public void Play(int hash, int layer, float time) { Play(hash, layer); }
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer)
 		{
 			return new AnimatorStateInfo { hash = states.TryGetValue(layer, out int h) ? h : 0 };
 		}
 		public void SetFloat(string name, float v) { parameters[StringToHash(name)] = v; }
-		public void SetFloat(int id, float v) { parameters[id] = v; }
 		public float GetFloat(string name) { return GetFloat(StringToHash(name)); }
 		public float GetFloat(int id) { return parameters.TryGetValue(id, out object v) && v is float f ? f : 0f; }
 		public void SetBool(string name, bool v) { parameters[StringToHash(name)] = v; }
-		public void SetBool(int id, bool v) { parameters[id] = v; }
 		public bool GetBool(string name) { return parameters.TryGetValue(StringToHash(name), out object v) && v is bool b && b; }
 		public void SetTrigger(string name) { parameters[StringToHash(name)] = true; }
-		public void SetTrigger(int id) { parameters[id] = true; }
 		public void ResetTrigger(string name) { parameters[StringToHash(name)] = false; }
 		public bool IsInTransition(int layer) { return false; }
 	}

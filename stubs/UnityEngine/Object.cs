@@ -71,7 +71,6 @@ namespace UnityEngine
 		public string tag = "Untagged";
 		public int layer;
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name)
 		{
 			this.name = name;
@@ -98,7 +97,6 @@ namespace UnityEngine
 			else if (was && !activeInHierarchy) Engine.Deactivated(this);
 		}
 
-		public bool CompareTag(string t) { return tag == t; }
 		internal void SetActiveRaw(bool value) { activeSelfValue = value; }
 
 		public Component AddComponent(Type type)
@@ -253,15 +251,11 @@ namespace UnityEngine
 			}
 		}
 		public Transform root { get { Transform t = this; while (t.parentValue != null) t = t.parentValue; return t; } }
-		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int index) { return children[index]; }
-		public Vector3 right { get { return rotation * Vector3.right; } }
-		public Vector3 up { get { return rotation * Vector3.up; } }
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
 
 		public void Rotate(Vector3 euler) { localRotation = Quaternion.Euler(localRotation.eulerAngles + euler); }
 		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
-		public void Rotate(Vector3 axis, float angle) { Rotate(axis * angle); }
 		public Vector3 TransformDirection(Vector3 direction) { return rotation * direction; }
 
 		public Transform Find(string path)

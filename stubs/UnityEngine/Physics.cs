@@ -33,7 +33,6 @@ namespace UnityEngine
 	{
 		public bool isTrigger;
 		public Vector2 offset;
-		public Rigidbody2D attachedRigidbody { get { return (Rigidbody2D)GetComponentInParent(typeof(Rigidbody2D)); } }
 		internal virtual Vector2 LocalSize { get { return Vector2.zero; } }
 		public Bounds bounds
 		{
@@ -63,8 +62,6 @@ namespace UnityEngine
 		public Collider2D collider;
 		public Collider2D otherCollider;
 		public GameObject gameObject { get { return collider == null ? null : collider.gameObject; } }
-		public Transform transform { get { return collider == null ? null : collider.transform; } }
-		public Rigidbody2D rigidbody { get { return collider == null ? null : collider.attachedRigidbody; } }
 	}
 
 	public struct RaycastHit2D
@@ -74,7 +71,6 @@ namespace UnityEngine
 		public Vector2 normal;
 		public float distance;
 		public Transform transform { get { return collider == null ? null : collider.transform; } }
-		public Rigidbody2D rigidbody { get { return collider == null ? null : collider.attachedRigidbody; } }
 		public static implicit operator bool(RaycastHit2D hit) { return hit.collider != null; }
 	}
 
@@ -148,19 +144,12 @@ namespace UnityEngine
 		}
 	}
 
-	public class Collider : Component { public bool enabled = true; public bool isTrigger; }
-	public class Rigidbody : Component { public Vector3 velocity; public float mass = 1f; public bool isKinematic; public void AddForce(Vector3 force) { velocity += force / mass * Time.fixedDeltaTime; } }
+	public class Collider : Component { public bool isTrigger; }
+	public class Rigidbody : Component { public bool isKinematic; }
 	public class Collision
 	{
 		public Collider collider;
 		public GameObject gameObject { get { return collider == null ? null : collider.gameObject; } }
-		public Transform transform { get { return collider == null ? null : collider.transform; } }
 	}
-	public class ControllerColliderHit
-	{
-		public Collider collider;
-		public Vector3 point, normal, moveDirection;
-		public GameObject gameObject { get { return collider == null ? null : collider.gameObject; } }
-		public Transform transform { get { return collider == null ? null : collider.transform; } }
-	}
+	public class ControllerColliderHit { public Collider collider; }
 }

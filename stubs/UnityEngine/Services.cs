@@ -20,7 +20,6 @@ namespace UnityEngine
 	public class AsyncOperation : YieldInstruction
 	{
 		public bool isDone;
-		public float progress { get { return isDone ? 1f : 0f; } }
 		public bool allowSceneActivation = true;
 	}
 
@@ -44,7 +43,6 @@ namespace UnityEngine
 			LoadLevel(index);
 			return op;
 		}
-		public static AsyncOperation LoadLevelAsync(string name) { return LoadLevelAsync(Array.IndexOf(sceneNames, name)); }
 		public static bool HasProLicense() { return false; }
 		public static void Quit() { Engine.quit = true; }
 	}
@@ -55,7 +53,6 @@ namespace UnityEngine
 		public static void Log(object message) { lines.Add(message == null ? "Null" : message.ToString()); }
 		public static void LogError(object message) { Log("Error: " + message); Engine.errors.Add(message + ""); }
 		public static void LogException(Exception e) { LogError(e.GetType().Name + ": " + e.Message + "\n" + e.StackTrace); }
-		public static void DrawRay(Vector3 start, Vector3 dir) { }
 		public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
 		public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration) { }
 	}

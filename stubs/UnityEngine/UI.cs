@@ -22,7 +22,6 @@ namespace UnityEngine.EventSystems
 	public class EventSystem : UIBehaviour
 	{
 		static EventSystem currentValue;
-		public GameObject firstSelectedGameObject;
 		public GameObject currentSelectedGameObject { get; private set; }
 		public static EventSystem current { get { return currentValue != null ? currentValue : null; } }
 		public virtual void Awake() { currentValue = this; }
