@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -20,5 +21,11 @@ public static class Game
 	public static T Find<T>(string name) where T : Component
 	{
 		return (T)GameObject.Find(name).GetComponent(typeof(T));
+	}
+
+	// The sound controller's source that is playing this clip (the blank clips are named after their fields), or null.
+	public static AudioSource Playing(string clip)
+	{
+		return Find<SoundController>("SoundControllerObj").GetComponents<AudioSource>().FirstOrDefault(a => a.isPlaying && a.clip != null && a.clip.name == clip);
 	}
 }

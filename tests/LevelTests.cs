@@ -13,7 +13,6 @@ public class LevelTests
 	static NonPhysicsPlayerTester Control => Game.Find<NonPhysicsPlayerTester>("Player");
 	static string Selected => EventSystem.current.currentSelectedGameObject.name;
 	static float Fade => Game.Find<SpriteRenderer>("FadeObject").color.a;
-	static AudioSource Playing(string clip) => GameObject.Find("SoundControllerObj").GetComponents<AudioSource>().FirstOrDefault(a => a.isPlaying && a.clip.name == clip);
 
 	static void Press(string button) { Game.Run("hold " + button, "frames 1", "release " + button, "frames 1"); }
 
@@ -78,13 +77,13 @@ public class LevelTests
 		Assert.True(Player.position.x > -3);
 		Assert.True(Game.Find<Animator>("Player").GetCurrentAnimatorStateInfo(0).IsName("Run"));
 		Assert.Equal(1f, Game.Find<Animator>("character").GetFloat("Speed"));
-		Assert.NotNull(Playing("walkLoop"));
+		Assert.NotNull(Game.Playing("walkLoop"));
 		Game.Run("axis Horizontal 0", "hold Jump", "frames 10", "release Jump");
 		Assert.True(Player.position.y > 2);
 		Game.Run("frames 60");
 		Assert.InRange(Player.position.y, 0.82f, 0.84f);
 		Assert.True(Game.Find<CharacterController2Djs>("Player").isGrounded);
-		Assert.Null(Playing("walkLoop"));
+		Assert.Null(Game.Playing("walkLoop"));
 	}
 
 	[Fact]
@@ -174,7 +173,7 @@ public class LevelTests
 		PlayerPrefs.SetString("ControlScheme", "RightStick");
 		Press("Pause");
 		Assert.Equal(0f, Time.timeScale);
-		Assert.Equal(0.5f, Playing("inGameBackground").volume);
+		Assert.Equal(0.5f, Game.Playing("inGameBackground").volume);
 		Assert.False(Control.isControllable || Game.Find<Gun>("Gun").shooterEnabled);
 		Image control = Game.Find<Image>("Controller");
 		Assert.Equal("controls0", control.sprite.name);
@@ -192,7 +191,7 @@ public class LevelTests
 		Game.Run("click back");
 		Press("Pause");
 		Assert.Equal(1f, Time.timeScale);
-		Assert.Equal(1f, Playing("inGameBackground").volume);
+		Assert.Equal(1f, Game.Playing("inGameBackground").volume);
 		Assert.True(Control.isControllable);
 		Press("Pause");
 		Game.Run("click quit", "frames 1");

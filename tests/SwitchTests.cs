@@ -38,7 +38,6 @@ public class SwitchTests
 	static string Sprite(string name) { return Game.Find<SpriteRenderer>(name).sprite.name; }
 	static string Light(string name) { return ((SpriteRenderer)GameObject.Find(name).transform.Find("light").GetComponent(typeof(SpriteRenderer))).sprite.name; }
 	static bool Open(string door) { return !Game.Find<Collider2D>(door).enabled && !Game.Find<Renderer>(door).enabled; }
-	static bool Played(string clip) { return Game.Find<SoundController>("SoundControllerObj").GetComponents<AudioSource>().Any(a => a.isPlaying && a.clip != null && a.clip.name == clip); }
 	static void Press(int frames) { for (int i = 0; i < frames; i++) Game.Run("touch plate Player", "frames 1"); }
 
 	[Fact]
@@ -99,16 +98,16 @@ public class SwitchTests
 		Game.Run("frames 1", "touch plate ground", "frames 1");
 		Assert.False(Open("door"));
 		Assert.Equal("offSprite", Sprite("plate"));
-		Assert.False(Played("switchOffSound") || Played("switchOnSound"));
+		Assert.Null(Game.Playing("switchOffSound") ?? Game.Playing("switchOnSound"));
 
 		Game.Run("touch plate Player", "frames 1");
 		Assert.True(Open("door"));
-		Assert.True(Played("switchOnSound"));
+		Assert.NotNull(Game.Playing("switchOnSound"));
 		Game.Find<DoorBehaviour>("door").handleSignal(false);
 		Game.Run("touch plate Player", "frames 1");
 		Assert.False(Open("door"));
 		Game.Run("frames 1");
-		Assert.True(Played("switchOffSound"));
+		Assert.NotNull(Game.Playing("switchOffSound"));
 		Assert.Equal("offSprite", Sprite("plate"));
 
 		plate.invertSignal();

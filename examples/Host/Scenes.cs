@@ -67,8 +67,7 @@ public static partial class Scenes
 		Add<Image>(go);
 		Button button = Add<Button>(go);
 		if (onClick != null) button.onClick.AddListener(onClick);
-		Text text = Add<Text>(Make("Text", go.transform));
-		text.text = label;
+		MakeText("Text", go.transform, label);
 		return button;
 	}
 
