@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 [Serializable]
@@ -97,34 +98,16 @@ public class CharacterController2Djs : MonoBehaviour
 		if (firstHits[0] || firstHits[1] || firstHits[2])
 		{
 			hitSomething = true;
-			moved = nearest - halfAlong - this.skinWidth;
-			if (moved < 0)
-			{
-				moved = 0;
-			}
-			if (moved > distance)
-			{
-				moved = distance;
-			}
+			moved = Mathf.Clamp(nearest - halfAlong - this.skinWidth, 0, distance);
 		}
 		
 		// tell our scripts about what we ran into, once each
+		List<Collider2D> told = new List<Collider2D>();
 		for (int i = 0; i < 3; i++)
 		{
-			if (!firstHits[i] || firstHits[i].distance > nearest + this.skinWidth)
+			if (firstHits[i] && firstHits[i].distance <= nearest + this.skinWidth && !told.Contains(firstHits[i].collider))
 			{
-				continue;
-			}
-			bool sent = false;
-			for (int k = 0; k < i; k++)
-			{
-				if (firstHits[k] && firstHits[k].distance <= nearest + this.skinWidth && firstHits[k].collider == firstHits[i].collider)
-				{
-					sent = true;
-				}
-			}
-			if (!sent)
-			{
+				told.Add(firstHits[i].collider);
 				this.gameObject.SendMessage("onControllerCollider", firstHits[i], SendMessageOptions.DontRequireReceiver);
 			}
 		}
