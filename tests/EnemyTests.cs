@@ -191,10 +191,13 @@ public class EnemyTests
 		Rigidbody2D body = Body(bomb);
 		bomb.transform.position = At(-0.5f);
 		Game.Run("frames 1");
-		Assert.True(bomb.fuse && bomb.dead);
-		Assert.Equal(10f, body.velocity.y);
+		Assert.True(bomb.fuse && !bomb.dead);
 		bomb.jumpAndBlow();
+		Game.Run("frames 24");
 		Assert.Equal(10f, body.velocity.y);
+		Assert.Equal(1, Count<bombenemy>());
+		Game.Run("frames 1");
+		Assert.True(bomb.dead);
 		Assert.Equal(4, Goos);
 		Assert.Equal(0, Count<bombenemy>());
 	}

@@ -101,11 +101,20 @@ public class LevelTests
 		Assert.Equal(1.68f, top, 3);
 		Game.Run("release Jump", "frames 30");
 		Assert.InRange(Player.position.y, 0.82f, 0.84f);
-		GameObject brick = Object.Instantiate(Game.Find<Gun>("Gun").brickPrefab, new Vector3(-7, 0.82f, 0), Quaternion.identity);
+		GameObject brick = Object.Instantiate(Game.Find<Gun>("Gun").brickPrefab, new Vector3(-7, 0.5f, 0), Quaternion.identity);
 		((BrickBehaviour)brick.GetComponent(typeof(BrickBehaviour))).SetBrickType("R");
 		Game.Run("axis Horizontal -1", "frames 60");
 		Assert.Equal(-6.53f, Player.position.x, 3);
 		Assert.True(Health.curHeat > 3);
+	}
+
+	[Fact]
+	public void ARunningJumpIntoAPlatformsSideStopsAtThatSide()
+	{
+		Play();
+		Place("platform", "stationary", -3.2f, 2.65f, 2, 0.5f);
+		Game.Run("axis Horizontal 1", "hold Jump", "frames 12");
+		Assert.Equal(-4.52f, Player.position.x, 3);
 	}
 
 	[Fact]

@@ -64,6 +64,7 @@ public class MenuTests
 		Game.Run("frames 60");
 		Assert.Equal("hotCore0", Sprite("newGame"));
 		Assert.Equal("background1", Background());
+		Image newGame = Game.Find<Image>("newGame");
 		Game.Run("click levelSelect", "frames 60");
 		Assert.NotNull(GameObject.Find("levelSelectPage4"));
 		Assert.Equal(28, ((levelSelectButtonScript)Selected.GetComponent(typeof(levelSelectButtonScript))).levelIndex);
@@ -71,10 +72,12 @@ public class MenuTests
 		Assert.Equal("1-1", Selected.name);
 		Assert.NotNull(GameObject.Find("levelSelectPage0"));
 		Assert.Equal("normal1", Sprite("Canvas"));
+		Assert.Equal("normal0", newGame.sprite.name);
 		Assert.Equal("background0", Background());
 		Game.Run("click hotcoreOn", "frames 1");
 		Assert.NotNull(GameObject.Find("levelSelectPage4"));
 		Assert.Equal("hotCore1", Sprite("Canvas"));
+		Assert.Equal("hotCore0", newGame.sprite.name);
 		Game.Run("click levelSelectBack", "frames 60", "click newGame", "frames 250");
 		Assert.Equal(28, Application.loadedLevel);
 		Assert.Empty(Engine.errors);

@@ -72,12 +72,12 @@ public class CharacterController2Djs : MonoBehaviour
 		Vector2 across = new Vector2(Mathf.Abs(direction.y), Mathf.Abs(direction.x));
 		float rayLength = halfAlong + distance + this.skinWidth * 2;
 		
-		// three rays across the leading face, from the box's centre line
-		RaycastHit2D[] firstHits = new RaycastHit2D[3];
+		// rays across the leading face, under 0.2 apart so nothing as small as a brick slips between them
+		RaycastHit2D[] firstHits = new RaycastHit2D[(int)(halfAcross * 10) + 2];
 		float nearest = rayLength;
-		for (int i = 0; i < 3; i++)
+		for (int i = 0; i < firstHits.Length; i++)
 		{
-			Vector2 origin = centre + across * (halfAcross * (i - 1));
+			Vector2 origin = centre + across * (halfAcross * (2f * i / (firstHits.Length - 1) - 1));
 			RaycastHit2D[] hits = Physics2D.RaycastAll(origin, direction, rayLength);
 			for (int j = 0; j < hits.Length; j++)
 			{
@@ -95,7 +95,7 @@ public class CharacterController2Djs : MonoBehaviour
 		}
 		
 		float moved = distance;
-		if (firstHits[0] || firstHits[1] || firstHits[2])
+		if (Array.Exists(firstHits, h => h))
 		{
 			hitSomething = true;
 			moved = Mathf.Clamp(nearest - halfAlong - this.skinWidth, 0, distance);
@@ -103,7 +103,7 @@ public class CharacterController2Djs : MonoBehaviour
 		
 		// tell our scripts about what we ran into, once each
 		List<Collider2D> told = new List<Collider2D>();
-		for (int i = 0; i < 3; i++)
+		for (int i = 0; i < firstHits.Length; i++)
 		{
 			if (firstHits[i] && firstHits[i].distance <= nearest + this.skinWidth && !told.Contains(firstHits[i].collider))
 			{

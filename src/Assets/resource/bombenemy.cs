@@ -29,8 +29,14 @@ public class bombenemy : generalEnemy, enemy
         {
             fuse = true;
             ((Rigidbody2D)GetComponent(typeof(Rigidbody2D))).AddForce(new Vector2(0, airSpeed));
-            StartCoroutine(die());
+            StartCoroutine(blowAfterFuse());
         }
+    }
+
+    public virtual IEnumerator blowAfterFuse()
+    {
+        yield return new WaitForSeconds(0.5f); //The lit fuse burns a moment before we blow
+        StartCoroutine(die());
     }
 
     public override IEnumerator die()

@@ -347,7 +347,7 @@ public partial class startMenuHandler : MonoBehaviour
 	
 	private void swapAssets(Sprite[] fromAssets, Sprite[] toAssets, int backgroundIndex) {
 		if (fromAssets != null && toAssets != null) {
-			Object[] images = FindObjectsOfType(typeof(Image));
+			Image[] images = GetComponentsInChildren<Image>(true);
 			Image image;
 			for (int a = 0, b = images.Length; a < b; a++) {
 				image = (Image)images[a];
