@@ -194,6 +194,12 @@ public class LevelTests
 		Assert.Equal(1f, Game.Playing("inGameBackground").volume);
 		Assert.True(Control.isControllable);
 		Press("Pause");
+		Game.Run("click options", "click musicVolumeDown", "click keyboard", "click back");
+		Assert.Equal(0.95f, Game.Find<SoundController>("SoundControllerObj").getMusicVolume(), 4);
+		Press("Pause");
+		Game.Run("mouse 0 540", "hold ControllerRB", "frames 1", "release ControllerRB", "hold KeyboardS", "frames 1", "release KeyboardS");
+		Assert.True(Object.FindObjectsOfType(typeof(BrickBehaviour)).Cast<BrickBehaviour>().Single().GetComponent<Rigidbody2D>().velocity.x < 0);
+		Press("Pause");
 		Game.Run("click quit", "frames 1");
 		Assert.Equal(2, Application.loadedLevel);
 		Assert.Equal(1f, Time.timeScale);

@@ -60,6 +60,7 @@ public class MenuTests
 		Assert.Equal(3, Application.loadedLevel);
 
 		Game.Start(2);
+		PlayerPrefs.SetInt("CurrentLevel", 26);
 		PlayerPrefs.SetInt("25-PossibleMedals", 3);
 		Game.Run("frames 60");
 		Assert.Equal("hotCore0", Sprite("newGame"));
@@ -81,9 +82,27 @@ public class MenuTests
 	}
 
 	[Fact]
+	public void ANewSaveStartsWithNoBestsContinuesAtLevel3AndSavesItsBests()
+	{
+		Game.Start(2);
+		Game.Run("frames 60", "click levelSelect", "frames 60");
+		Assert.Equal(new[] { "-", "-" }, new[] { "timeStars", "shotStars" }.Select(s => ChildText(s, "starText0")));
+		Game.Run("click levelSelectBack", "frames 60", "click continue", "frames 330");
+		Assert.Equal(3, Application.loadedLevel);
+		LevelGoals goals = Game.Find<LevelGoals>("LevelGoalsObj");
+		goals.incWhiteShot();
+		goals.incWhiteShot();
+		Game.Run("touch Player endDoor");
+		Assert.Equal(2, ProgressAndPrefs.getBestShots(3));
+		Assert.Equal(goals.getSeconds(), PlayerPrefs.GetFloat("3-Seconds"));
+		Assert.Empty(Engine.errors);
+	}
+
+	[Fact]
 	public void LevelSelectTurnsPagesShowsMedalsLocksAndStartsALevel()
 	{
 		Game.Start(2);
+		PlayerPrefs.SetInt("CurrentLevel", 6);
 		Medals(4, 3, 2, 4);
 		PlayerPrefs.SetFloat("4-Seconds", 12.345f);
 		PlayerPrefs.SetInt("4-TotalShot", 7);
@@ -117,6 +136,7 @@ public class MenuTests
 	public void LevelButtonStarsOverrideAndHotCoreNumbers()
 	{
 		Game.Start(2);
+		PlayerPrefs.SetInt("CurrentLevel", 26);
 		PlayerPrefs.SetInt("25-PossibleMedals", 1);
 		startMenuHandler handler = Game.Find<startMenuHandler>("Canvas");
 		levelSelectButtonScript third = (levelSelectButtonScript)handler.levelSelectPages[4].transform.Find("1-3").GetComponent(typeof(levelSelectButtonScript));

@@ -162,6 +162,8 @@ public class SequenceTests
 		Game.Run("frames 150");
 		Assert.Equal(0.2f, music.volume, 1);
 		Assert.Null(GameObject.Find("faucet"));
+		Game.Run("click nextLevelButton", "frames 55");
+		Assert.Equal(0f, music.volume, 3);
 		Assert.Empty(Engine.errors);
 	}
 
@@ -176,6 +178,7 @@ public class SequenceTests
 		Assert.Equal(0f, Audio("inGameBackground").volume, 3);
 
 		Game.Start(5);
+		PlayerPrefs.SetFloat("sfxVolume", 0.6f);
 		GameObject near = Bomb(-8, 4), far = Bomb(30, 40);
 		Game.Run("frames 100");
 		Assert.Equal(AtDistance(near.transform.position), Audio("bombLoop").volume, 4);

@@ -70,7 +70,7 @@ public static partial class Scenes
 		Add<Image>(Make("Controller", manager.pausePanelObj.transform));
 		manager.pauseButtons = Buttons(manager.pausePanelObj, ("resume", manager.resumePlay), ("checkpoint", manager.respawnAtCheckpoint),
 			("restart", manager.reloadLevel), ("options", manager.switchToOptions), ("quit", manager.switchToMainMenu));
-		// the volume buttons get their listeners from GameManager.switchToOptions
+		// the volume buttons get their listeners from GameManager.Start
 		manager.optionsPanelObj = Make("optionsPanel", canvas.transform);
 		manager.optionButtons = Buttons(manager.optionsPanelObj, ("musicVolumeUp", null), ("musicVolumeDown", null), ("sfxVolumeUp", null),
 			("sfxVolumeDown", null), ("keyboard", manager.switchToKeyboard), ("controller", manager.switchToRightstick), ("back", manager.switchToPause));

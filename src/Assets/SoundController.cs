@@ -335,7 +335,7 @@ public class SoundController : MonoBehaviour
                 inGameBackgroundMusic.volume = inGameBackgroundVolume;
             }
             else {
-                musicVolume = 0;
+                fadeMusicHalf = false;
             }
         }
     }
@@ -673,7 +673,7 @@ public class SoundController : MonoBehaviour
         mm_bombVol((soundRadius-nearestBomb) / soundRadius);
     }
 
-    public virtual void mm_bombVol(float input) => bombAudio.volume = input * bombVolume * sfxVolume;
+    public virtual void mm_bombVol(float input) => bombAudio.volume = input * bombVolume;
 
     public virtual void mm_faucetSound()
     {

@@ -66,6 +66,10 @@ public class GameManager : MonoBehaviour
         levelGoalsScript = GameObject.Find("LevelGoalsObj").GetComponent<LevelGoals>();
         inputScript = transform.FindChild("controllerMenuInput").GetComponent<controllerMenuScript>();
         soundController = GameObject.Find("SoundControllerObj").GetComponent<SoundController>();
+        ((Button)GameObject.Find("musicVolumeUp").GetComponent(typeof(Button))).onClick.AddListener(() => soundController.musicVolumeUp());
+        ((Button)GameObject.Find("musicVolumeDown").GetComponent(typeof(Button))).onClick.AddListener(() => soundController.musicVolumeDown());
+        ((Button)GameObject.Find("sfxVolumeUp").GetComponent(typeof(Button))).onClick.AddListener(() => soundController.sfxVolumeUp());
+        ((Button)GameObject.Find("sfxVolumeDown").GetComponent(typeof(Button))).onClick.AddListener(() => soundController.sfxVolumeDown());
         pausePanelObj.gameObject.SetActive(false);
         optionsPanelObj.gameObject.SetActive(false);
         levelEndPanelObj.gameObject.SetActive(false);
@@ -311,10 +315,6 @@ public class GameManager : MonoBehaviour
         inputScript.SetMenuInactive();
         currentMenu = "optionMenu";
         inputScript.SetMenuActive(7, 1, 0);
-        ((Button)GameObject.Find("musicVolumeUp").GetComponent(typeof(Button))).onClick.AddListener(() => soundController.musicVolumeUp());
-        ((Button)GameObject.Find("musicVolumeDown").GetComponent(typeof(Button))).onClick.AddListener(() => soundController.musicVolumeDown());
-        ((Button)GameObject.Find("sfxVolumeUp").GetComponent(typeof(Button))).onClick.AddListener(() => soundController.sfxVolumeUp());
-        ((Button)GameObject.Find("sfxVolumeDown").GetComponent(typeof(Button))).onClick.AddListener(() => soundController.sfxVolumeDown());
         if (PlayerPrefs.GetString("ControlScheme") != "MouseAndKeyboard")
         {
             EventSystem.current.SetSelectedGameObject(GameObject.Find("musicVolumeUp"));
@@ -435,13 +435,13 @@ public class GameManager : MonoBehaviour
 
     public void switchToKeyboard()
     {
-        ProgressAndPrefs.SaveControlScheme("MouseAndKeyboard");
+        gunScript.saveControls(Gun.ControlScheme.MouseAndKeyboard);
         controlImageObj.sprite = controlImages[2];
     }
 
     public void switchToRightstick()
     {
-        ProgressAndPrefs.SaveControlScheme("RightStick");
+        gunScript.saveControls(Gun.ControlScheme.RightStick);
         controlImageObj.sprite = controlImages[0];
     }
 

@@ -16,6 +16,7 @@ public partial class startMenuHandler : MonoBehaviour
 	
 	public virtual void Start() {
 		Time.timeScale = 1;
+		if (!PlayerPrefs.HasKey("CurrentLevel")) ProgressAndPrefs.clearAllSavedGoals();
 		startScript = (startMenuScript)GetComponent(typeof(startMenuScript));
 		eventSystem = GameObject.Find("EventSystem");
 		mainPanel = GameObject.Find("MainMenuHolder");
