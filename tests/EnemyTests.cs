@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Enemies are placed in the host's plain level (scene 3) as a level would hold them; the player stands at the start door.
+// Enemies are placed in the host's plain level (scene 4) as a level would hold them; the player stands at the start door.
 public class EnemyTests
 {
 	static Vector3 At(float dx, float dy = 0) { return GameObject.Find("Player").transform.position + new Vector3(dx, dy, 0); }
@@ -15,7 +15,7 @@ public class EnemyTests
 
 	static void Level()
 	{
-		Game.Start(3);
+		Game.Start(4);
 		Game.Run("frames 120");
 	}
 

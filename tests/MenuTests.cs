@@ -313,9 +313,12 @@ public class MenuTests
 		MenuSelect(250);
 		Assert.Equal(1, Application.loadedLevel);
 		OldMenu(null);
+		PlayerPrefs.SetInt("4-SecondsMedal", 3);
 		Push("Vertical", -1);
 		MenuSelect(15);
 		Assert.True(Engine.quit);
+		PlayerPrefs.Reload();
+		Assert.Equal(3, PlayerPrefs.GetInt("4-SecondsMedal")); // quitting writes the prefs
 		Assert.Empty(Engine.errors);
 	}
 }

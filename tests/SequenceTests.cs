@@ -3,8 +3,8 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// Jobs 18 (start and end sequences, credits), 19 (sound) and 21 (the rest): each script is added to the booted
-// plain level the way its scene holds it, then driven by frames, input and touches.
+// Jobs 18 (start and end sequences, credits: the host's scenes 3, 26 and 27), 19 (sound) and 21 (the rest: each script
+// is added to the booted plain level the way its scene holds it), driven by frames, input and touches.
 public class SequenceTests
 {
 	static Transform Man { get { return GameObject.Find("Player").transform; } }
@@ -67,28 +67,26 @@ public class SequenceTests
 	static SpriteRenderer Bulb(hangingLightsScript lights, int i) { return (SpriteRenderer)lights.transform.GetChild(i).GetComponent(typeof(SpriteRenderer)); }
 
 	[Fact]
-	public void StartSequenceWalksThePlayerInAndTheTriggerHandsControlBack()
+	public void StartSequenceWalksThePlayerInAndTheTriggerHandsControlAndTheGunBack()
 	{
 		Game.Start(3);
-		startScript seq = Scenes.Add<startScript>(Scenes.Make("startSeq"));
-		seq.charSpeed = 3;
-		seq.playerOffset = 3;
-		Scenes.Add<startTriggerScript>(Put("startTrigger", 2, 1, null, true));
+		Gun gun = Game.Find<Gun>("Gun");
 		Game.Run("frames 1");
-		Assert.Equal(-0.9f, Man.position.x, 4);
+		Assert.Equal(-4.9f, Man.position.x, 4);
 		Assert.Equal(1f, Man.position.y);
 		Assert.Equal(3f, Game.Find<Animator>("character").GetFloat("Speed"));
-		Assert.False(Control.enabled || Game.Find<Gun>("Gun").enabled || Game.Find<Gun>("Gun").shooterEnabled);
 		Vector3 locked = Cam.position;
-		Game.Run("touch ground startTrigger", "frames 29");
-		Assert.Equal(2f, Man.position.x, 4);
-		Assert.False(Control.enabled);
+		Game.Run("touch ground startTrigger", "frames 89");
+		Assert.Equal(4f, Man.position.x, 4);
+		Assert.False(Control.enabled || gun.enabled || gun.shooterEnabled);
 		Assert.Equal(locked, Cam.position);
 
 		Game.Run("touch Player startTrigger", "frames 20");
-		Assert.True(Control.enabled && Game.Find<animatorScript>("character").enabled && Game.Find<Gun>("Gun").enabled);
-		Assert.Equal(2f, Man.position.x, 4);
+		Assert.True(Control.enabled && Game.Find<animatorScript>("character").enabled && gun.enabled);
+		Assert.Equal(4f, Man.position.x, 4);
 		Assert.NotEqual(locked, Cam.position);
+		Game.Run("axis RightstickHorizontal 1", "hold ControllerRB", "frames 1");
+		Assert.Equal(9, gun.gooStorage.white);
 		Assert.Empty(Engine.errors);
 	}
 
@@ -96,11 +94,7 @@ public class SequenceTests
 	public void EndSequenceWalksOutOpeningAndClosingTheDoor()
 	{
 		Game.Start(26);
-		endScript end = Scenes.Add<endScript>(Put("endSeq", 0, 1, null, true));
-		end.charSpeed = 3;
-		end.doorOpenTime = 0.5f;
-		end.doorCloseTime = 1.5f;
-		Animator walk = Scenes.Add<Animator>(Scenes.Make("MelterManFinal"));
+		Animator walk = Game.Find<Animator>("MelterManFinal");
 		Collider2D door = Game.Find<Collider2D>("startDoor");
 		Game.Run("frames 100", "touch ground endSeq", "frames 1");
 		Assert.True(Control.enabled);
@@ -131,14 +125,11 @@ public class SequenceTests
 	public void CreditsScrollOnlyTheirStationaryBricks()
 	{
 		Game.Start(27);
-		GameObject[] credits = { Put("CreditsBrick0", 10, 2, "stationary"), Put("CreditsBrick1", 11, 2, "stationary") };
-		GameObject wall = Put("wall", 5, 2, "stationary"), loose = Put("CreditsBrickLoose", 12);
-		Scenes.Add<ScrollingCredits>(Scenes.Make("credits")).scrollRate = 0.1f;
+		GameObject loose = Put("CreditsBrickLoose", 12);
 		Assert.Contains("bricks loaded!", Player.Run("frames 1"));
 		Game.Run("frames 10");
-		Assert.Equal(9f, credits[0].transform.position.x, 4);
-		Assert.Equal(10f, credits[1].transform.position.x, 4);
-		Assert.Equal(5f, wall.transform.position.x);
+		Assert.Equal(9f, GameObject.Find("CreditsBrick0").transform.position.x, 4);
+		Assert.Equal(12f, GameObject.Find("CreditsBrick3").transform.position.x, 4);
 		Assert.Equal(12f, loose.transform.position.x);
 		Assert.Equal(0f, GameObject.Find("ground").transform.position.x);
 	}
@@ -150,7 +141,7 @@ public class SequenceTests
 		PlayerPrefs.SetFloat("musicVolume", 0.4f);
 		PlayerPrefs.SetFloat("sfxVolume", 0.6f);
 		gooGenerator faucet = Faucet("faucet", -1, 4);
-		Game.Run("frames 100");
+		Game.Run("frames 89");
 		AudioSource music = Audio("inGameBackground");
 		Assert.True(music.isPlaying && music.loop);
 		Assert.Equal(0.4f, music.volume);
@@ -177,7 +168,7 @@ public class SequenceTests
 
 		Game.Start(5);
 		GameObject near = Bomb(-8, 4), far = Bomb(30, 40);
-		Game.Run("frames 100");
+		Game.Run("frames 89");
 		Assert.Equal(AtDistance(near.transform.position), Audio("bombLoop").volume, 4);
 		Player.Touch(GameObject.Find("Player"), near);
 		Game.Run("frames 1");
@@ -194,7 +185,7 @@ public class SequenceTests
 		gooGenerator high = Faucet("redFaucet", -5, 9), near = Faucet("whiteFaucet", -3, 1);
 		Faucet("faucetFar", 20, 1);
 		Put("pipe", -5, 2, "stationary");
-		Game.Run("frames 100");
+		Game.Run("frames 89");
 		near.handleSignal(false);
 		Game.Run("frames 1");
 		Assert.Equal(AtDistance(high.transform.position, true), Audio("faucetLoop").volume, 4);

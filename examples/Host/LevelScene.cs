@@ -119,6 +119,48 @@ public static partial class Scenes
 		Add<BoxCollider2D>(ground).size = new Vector2(200, 1);
 	}
 
+	// Scene 3: the player walks in by itself from the start door, which plays no opening of its own; the trigger ahead
+	// gives back control and the gun.
+	static void StartSequence()
+	{
+		Level(3);
+		((startDoorScript)GameObject.Find("startDoor").GetComponent(typeof(startDoorScript))).startingDoor = false;
+		startScript walk = Add<startScript>(Make("startSeq"));
+		walk.charSpeed = 3;
+		walk.playerOffset = 9;
+		GameObject trigger = Make("startTrigger");
+		trigger.transform.position = new Vector3(4, 1, 0);
+		Add<BoxCollider2D>(trigger).isTrigger = true;
+		Add<startTriggerScript>(trigger);
+	}
+
+	// Scene 26: the end trigger walks the player out, opening and closing the start door; MelterManFinal plays the walk.
+	static void EndSequence()
+	{
+		Level(26);
+		GameObject end = Make("endSeq");
+		end.transform.position = new Vector3(0, 1, 0);
+		Add<BoxCollider2D>(end).isTrigger = true;
+		endScript walk = Add<endScript>(end);
+		walk.charSpeed = 3;
+		walk.doorOpenTime = 0.5f;
+		walk.doorCloseTime = 1.5f;
+		Add<Animator>(Make("MelterManFinal"));
+	}
+
+	// Scene 27: the credits scroll the stationary bricks named CreditsBrick.
+	static void Credits()
+	{
+		Level(27);
+		Add<ScrollingCredits>(Make("credits")).scrollRate = 0.1f;
+		for (int i = 0; i < 4; i++)
+		{
+			GameObject brick = Make("CreditsBrick" + i, null, "stationary");
+			brick.transform.position = new Vector3(10 + i, 3, 0);
+			Add<SpriteRenderer>(brick);
+		}
+	}
+
 	static GameObject[] Buttons(GameObject panel, params (string name, UnityAction click)[] buttons)
 	{
 		GameObject[] made = new GameObject[buttons.Length];

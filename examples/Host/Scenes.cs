@@ -14,6 +14,9 @@ public static partial class Scenes
 	{
 		if (scene.buildIndex <= 1) Splash();
 		else if (scene.buildIndex == 2) StartMenu();
+		else if (scene.buildIndex == 3) StartSequence();
+		else if (scene.buildIndex == 26) EndSequence();
+		else if (scene.buildIndex == 27) Credits();
 		else Level(scene.buildIndex);
 	}
 

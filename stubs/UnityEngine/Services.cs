@@ -44,7 +44,7 @@ namespace UnityEngine
 			return op;
 		}
 		public static bool HasProLicense() { return false; }
-		public static void Quit() { Engine.quit = true; }
+		public static void Quit() { PlayerPrefs.Save(); Engine.quit = true; }
 	}
 
 	public static class Debug
