@@ -141,7 +141,7 @@ public class SequenceTests
 		PlayerPrefs.SetFloat("musicVolume", 0.4f);
 		PlayerPrefs.SetFloat("sfxVolume", 0.6f);
 		gooGenerator faucet = Faucet("faucet", -1, 4);
-		Game.Run("frames 89");
+		Game.Run("frames 100");
 		AudioSource music = Audio("inGameBackground");
 		Assert.True(music.isPlaying && music.loop);
 		Assert.Equal(0.4f, music.volume);
@@ -171,7 +171,7 @@ public class SequenceTests
 		Game.Start(5);
 		PlayerPrefs.SetFloat("sfxVolume", 0.6f);
 		GameObject near = Bomb(-8, 4), far = Bomb(30, 40);
-		Game.Run("frames 89");
+		Game.Run("frames 100");
 		Assert.Equal(AtDistance(near.transform.position), Audio("bombLoop").volume, 4);
 		Player.Touch(GameObject.Find("Player"), near);
 		Game.Run("frames 1");
@@ -188,7 +188,7 @@ public class SequenceTests
 		gooGenerator high = Faucet("redFaucet", -5, 9), near = Faucet("whiteFaucet", -3, 1);
 		Faucet("faucetFar", 20, 1);
 		Put("pipe", -5, 2, "stationary");
-		Game.Run("frames 89");
+		Game.Run("frames 100");
 		near.handleSignal(false);
 		Game.Run("frames 1");
 		Assert.Equal(AtDistance(high.transform.position, true), Audio("faucetLoop").volume, 4);

@@ -23,7 +23,7 @@ public static class Program
 			Console.WriteLine("> " + line);
 			Console.Write(Player.Run(line));
 		}
-		Application.Quit(); // the end of input closes the game, as quitting the player does
+		if (!Engine.quit) Application.Quit(); // the end of input closes the game, as quitting the player does
 	}
 }
 
