@@ -7,10 +7,12 @@ using Xunit;
 // Starts a scene of the host with no saved data, and drives it as the host's commands do.
 public static class Game
 {
+	// An Xbox pad is plugged in, so the gun takes the pad's scheme.
 	public static void Start(int scene)
 	{
 		PlayerPrefs.DeleteAll();
 		Player.Boot(scene);
+		Input.SetJoystickNames(new[] { "Controller (XBOX 360 For Windows)" });
 	}
 
 	public static void Run(params string[] commands)

@@ -74,6 +74,7 @@ public class GunTests
 		BrickBehaviour red = All<BrickBehaviour>().Single();
 		Assert.Equal(("R", "bullet", 0, 0), (red.gooType, red.tag, Ammo.red, Ammo.tempRed));
 		Assert.Equal((new Vector2(4, 0), Gun.transform.position + Vector3.right), (V(red), red.transform.position));
+		Assert.Same(Gun.gunRed, Gun.gunModel.GetComponent<Renderer>().material.GetTexture("_MainTex"));
 		Game.Run("frames 8");
 		Assert.Equal((true, 1, "0"), (Playing("shootEmptySound"), All<BrickBehaviour>().Length, GUI.labels.Last()));
 		Game.Run("release ControllerRB", "frames 8", "hold ControllerRB", "frames 2");
@@ -87,14 +88,17 @@ public class GunTests
 	[Fact]
 	public void ThePadPicksTheSchemeTheMouseAimsAndWallsBlockShots()
 	{
-		Play();
-		Input.SetJoystickNames(new[] { "Controller (XBOX 360 For Windows)" });
-		Game.Run("frames 1");
-		Assert.Equal("RightStick", PlayerPrefs.GetString("ControlScheme"));
+		Game.Start(4);
 		Input.SetJoystickNames(new string[0]);
-		Game.Run("mouse 0 540", "hold KeyboardS", "frames 1", "release KeyboardS", "frames 8");
+		Game.Run("frames 80", "mouse 0 540", "hold KeyboardS", "frames 1", "release KeyboardS", "frames 8");
 		Assert.Equal("MouseAndKeyboard", PlayerPrefs.GetString("ControlScheme"));
 		Assert.True(All<BrickBehaviour>().Single().transform.position.x < -5.9f);
+		Input.SetJoystickNames(new[] { "USB Joystick", "Controller (XBOX 360 For Windows)" });
+		Game.Run("frames 1");
+		Assert.Equal("RightStick", PlayerPrefs.GetString("ControlScheme"));
+		Input.SetJoystickNames(new[] { "USB Joystick" });
+		Game.Run("frames 1");
+		Assert.Equal("MouseAndKeyboard", PlayerPrefs.GetString("ControlScheme"));
 		GameObject wall = Place("wall", "stationary", -5.8f, 1.2f, 0.4f, 2);
 		Game.Run("hold KeyboardS", "frames 1", "release KeyboardS", "frames 8");
 		Assert.Equal((1, 9), (All<BrickBehaviour>().Length, Ammo.white));
@@ -108,7 +112,7 @@ public class GunTests
 	public void MelterAirAndVacuumConesGrowMeltPushSuckAndRecycle()
 	{
 		Play();
-		Input.SetJoystickNames(new[] { "USB Joystick" });
+		Input.SetJoystickNames(new string[0]);
 		Game.Run("mouse 1900 540", "hold KeyboardS", "frames 1", "release KeyboardS", "hold LClick", "frames 10");
 		GameObject melter = Cone("melter");
 		Assert.Equal(2.03f, melter.transform.localScale.x, 3);
@@ -236,6 +240,13 @@ public class GunTests
 		Touch(red, Goo("R"));
 		goo = All<DynamicParticle>().Last();
 		Assert.Equal((S.LAVA, Vector2.zero), (goo.currentState, V(goo)));
+		int goos = All<DynamicParticle>().Length;
+		BrickBehaviour twice = Object.Instantiate(Gun.brickPrefab, new Vector3(9, 9, 0), Quaternion.identity).GetComponent<BrickBehaviour>();
+		GameObject melter = Place("melter", "Melter", 9, 9);
+		melter.GetComponent<BoxCollider2D>().isTrigger = true;
+		Touch(melter, twice);
+		Touch(twice, Goo("R"));
+		Assert.Equal(goos + 2, All<DynamicParticle>().Length);
 		cubeWallJava cube = Put<cubeWallJava>(Scenes.Make("cube"));
 		(cube.prefab, cube.length, cube.height) = (Gun.brickPrefab.transform, 3, 2);
 		Game.Run("frames 1");
@@ -340,6 +351,8 @@ public class GunTests
 		Assert.Equal((2, 2), (All<MeltableSprite>().Length, spawner.currentToyAmount));
 		Game.Run("axis ControllerRT 1", "frames 1");
 		Touch(Cone("melter"), toy);
+		Touch(toy, Goo("R"));
+		Touch(toy, Goo("R"));
 		Game.Run("frames 1");
 		Assert.Equal((1, 3), Goos());
 		MeltableSprite last = All<MeltableSprite>().Single();

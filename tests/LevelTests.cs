@@ -78,6 +78,12 @@ public class LevelTests
 		Assert.True(Game.Find<Animator>("Player").GetCurrentAnimatorStateInfo(0).IsName("Run"));
 		Assert.Equal(1f, Game.Find<Animator>("character").GetFloat("Speed"));
 		Assert.NotNull(Game.Playing("walkLoop"));
+		Game.Run("axis ControllerRT 1", "frames 1", "axis ControllerRT 0");
+		Assert.NotNull(Game.Playing("meltStart"));
+		Game.Run("axis Horizontal -1", "frames 1");
+		Assert.Equal(-1f, Player.localScale.x);
+		Game.Run("axis Horizontal 1", "frames 1");
+		Assert.Equal(1f, Player.localScale.x);
 		Game.Run("axis Horizontal 0", "hold Jump", "frames 10", "release Jump");
 		Assert.True(Player.position.y > 2);
 		Game.Run("frames 60");
@@ -142,6 +148,9 @@ public class LevelTests
 		Assert.Null(GameObject.Find("Player/character/U_Char"));
 		Assert.Null(GameObject.Find("GunModel"));
 		Assert.Equal("respawn", Selected);
+		Press("Pause");
+		Assert.Equal("respawn", Selected);
+		Assert.False(Control.isControllable);
 		Place("spike", "spike", -5, 0.1f, 1, 0.2f);
 		Game.Run("frames 5");
 		Assert.Equal(6, Object.FindObjectsOfType(typeof(DynamicParticle)).Length);
@@ -241,6 +250,9 @@ public class LevelTests
 		Assert.Equal(5, Application.loadedLevel);
 		Game.Run("frames 10");
 		Assert.Equal(6, Application.loadedLevel);
+		Game.Start(50);
+		Game.Run("frames 80", "touch Player endDoor", "frames 73", "click nextLevelButton", "frames 1");
+		Assert.Equal(0, Application.loadedLevel);
 	}
 
 	[Fact]
@@ -256,6 +268,7 @@ public class LevelTests
 		Assert.Equal(10, ProgressAndPrefs.getBestShots(5));
 		Assert.Equal(20, ProgressAndPrefs.getBestCarried(5));
 		Assert.Equal(1.58f, ProgressAndPrefs.getBestTime(5), 2);
+		Assert.Equal(1, Game.Find<LevelGoals>("LevelGoalsObj").getSavedSecondsScore());
 		Game.Run("frames 80", "click retry", "frames 2");
 		Assert.Equal("Carry 40 white bricks to the goal. (10)", Game.Find<Text>("carriedGoalsText").text);
 		Assert.Equal("Shoot less than 10 bricks. (0)", Game.Find<Text>("shotsGoalsText").text);

@@ -230,7 +230,7 @@ public class MenuTests
 		SpriteRenderer image = Scenes.Add<SpriteRenderer>(chooser.gameObject);
 		ObjectManager.go_buttonGraphic = graphics;
 		ProgressAndPrefs.SaveControlScheme(ProgressAndPrefs.MOUSEANDKEYBOARD_KEY);
-		Assert.Equal("MouseAndKeyboard", PlayerPrefs.GetString("ControlScheme"));
+		Assert.True(ProgressAndPrefs.IsUsingMouseAndKeyboard());
 		Assert.Same(chooser.keyboardSprite, image.sprite);
 		ProgressAndPrefs.SaveControlScheme(ProgressAndPrefs.LEFTSTICK_KEY);
 		Assert.Same(chooser.controllerSprite, image.sprite);
@@ -312,7 +312,8 @@ public class MenuTests
 		MenuSelect(15);
 		Push("Vertical", -1);
 		Assert.Equal("LevelSelect", GUI.GetNameOfFocusedControl());
-		MenuSelect(15);
+		Game.Run("hold MenuSelect", "frames 20", "release MenuSelect", "frames 250");
+		Assert.Equal(2, Application.loadedLevel);
 		Push("Vertical", -1);
 		Push("Vertical", -1);
 		Assert.Equal("1-1", GUI.GetNameOfFocusedControl());

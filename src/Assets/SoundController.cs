@@ -625,7 +625,6 @@ public class SoundController : MonoBehaviour
         if (!walkStarted) {
             walkStarted = true;
             walkTimer = 0;
-            meltStarted = true;
         }
 
         else if (walkTimer < walkTimingOffset) {
@@ -765,7 +764,7 @@ public class SoundController : MonoBehaviour
         redAudio.volume = redVolume;
         redAudio.Play();
     }
-    public virtual void mm_redVol(float input) => redAudio.volume = input * sfxVolume;
+    public virtual void mm_redVol(float input) => redAudio.volume = input * redVolume;
     public virtual void mm_redSound_stop() => redAudio.Stop();
 
     public virtual void mm_meltedSound(Vector2 proximity)

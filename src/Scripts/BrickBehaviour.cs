@@ -18,6 +18,7 @@ public class BrickBehaviour : MonoBehaviour {
 	private float conductivity=.25f;
 	private float bumpDist = .25f;
 	private SpriteRenderer spriteRenderer;
+	private bool melted;
 
 	public virtual void SetBrickType(string type){
 		if(type=="R"){
@@ -76,6 +77,9 @@ public class BrickBehaviour : MonoBehaviour {
 	}
 	
 	public virtual void MeltBrick(){
+		if(melted)
+			return;
+		melted = true;
 		currentParticle = ((DynamicParticle)Object.Instantiate(dynamicParticle,
 		                                                       new Vector3(transform.position.x,
 		                                                                   transform.position.y,

@@ -33,10 +33,10 @@ public class FileIO : MonoBehaviour {
 		 	{//as long as it's not empty
 				string line;
 		 		line = theReader.ReadLine();
+		 		theReader.Close();
 
                 if (line == null)
                     BrandNew();
-		 		theReader.Close();
 		 	}	
 		 }
 		 catch (System.Exception e)

@@ -162,7 +162,7 @@ public class GameManager : MonoBehaviour
             inputScript.SetMenuActive(5, 1, 0);
             currentMenu = "pauseMenu";
         }
-        else if (Input.GetButtonUp("Pause") && menuState != PauseMenuState.Unpaused)
+        else if (Input.GetButtonUp("Pause") && menuState != PauseMenuState.Unpaused && !isDead)
         {
             resumePlay();
         }
@@ -366,7 +366,7 @@ public class GameManager : MonoBehaviour
             return;
         }
 
-        if (Application.loadedLevel < Application.levelCount)
+        if (Application.loadedLevel + 1 < Application.levelCount)
         {
             loadScriptObj.load(Application.loadedLevel + 1, 1, true);
             return;

@@ -86,7 +86,7 @@ public class NonPhysicsPlayerTester : MonoBehaviour
 				this.normalizedHorizontalSpeed = 1;
 				if (!(this.transform.localScale.x >= 0)) 
 				{
-					this.transform.localScale = new Vector3(this.transform.localScale.x, this.transform.localScale.y, this.transform.localScale.z);
+					this.transform.localScale = new Vector3(-this.transform.localScale.x, this.transform.localScale.y, this.transform.localScale.z);
 				}
 				if (this._controller.isGrounded && this.runSpeed != 0) 
 				{
@@ -109,7 +109,7 @@ public class NonPhysicsPlayerTester : MonoBehaviour
 					this.normalizedHorizontalSpeed = -1;
 					if (!(this.transform.localScale.x <= 0)) 
 					{
-						this.transform.localScale = new Vector3(this.transform.localScale.x, this.transform.localScale.y, this.transform.localScale.z);
+						this.transform.localScale = new Vector3(-this.transform.localScale.x, this.transform.localScale.y, this.transform.localScale.z);
 					}
 					if (this._controller.isGrounded && this.runSpeed != 0) 
 					{

@@ -14,7 +14,7 @@ public class PivotScript : MonoBehaviour
 	public virtual void Start()
 	{
 		this.meshFilter = (MeshFilter)this.GetComponent(typeof(MeshFilter));
-		this.mesh = (Mesh)(object)this.GetComponent(typeof(Mesh));
+		this.mesh = this.meshFilter.mesh;
 	}
 	
 	public virtual void Update()

@@ -41,7 +41,7 @@ public static class ProgressAndPrefs
 	
 	public static bool IsUsingMouseAndKeyboard()
 	{
-		return PlayerPrefs.GetString("ControlScheme") == "Mouse + Keyboard";
+		return PlayerPrefs.GetString("ControlScheme") == ProgressAndPrefs.MOUSEANDKEYBOARD_KEY;
 	}
 	
 	public static void SaveGame(int levelStart)

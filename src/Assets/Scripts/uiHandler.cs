@@ -45,7 +45,7 @@ public class uiHandler : MonoBehaviour {
     public void  FixedUpdate (){
         white = ObjectManager.scr_gunGooStorage.white.ToString();
         red = ObjectManager.scr_gunGooStorage.red.ToString();
-        whiteStyle.fontSize = System.Convert.ToInt32(scaleText());
+        (color == "red" ? redStyle : whiteStyle).fontSize = System.Convert.ToInt32(scaleText());
         if(guiColor.a > 0)
             guiColor.a -= 0.01f;
         if(guiColor.a <= 0)

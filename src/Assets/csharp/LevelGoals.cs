@@ -270,7 +270,7 @@ public class LevelGoals : MonoBehaviour
 
 	public virtual int getSavedSecondsScore()
 	{
-		return PlayerPrefs.GetInt(Application.loadedLevel + "-Seconds");
+		return (int)PlayerPrefs.GetFloat(Application.loadedLevel + "-Seconds");
 	}
 
 	public virtual int getSavedTotalShotMedal()

@@ -18,6 +18,8 @@ public class MeltableSprite : MonoBehaviour
 
 	private SpriteRenderer spriteRenderer;
 
+	private bool melted;
+
 	public virtual void Start()
 	{
 		soundObj = GameObject.Find("SoundControllerObj");
@@ -69,6 +71,11 @@ public class MeltableSprite : MonoBehaviour
 
 	public virtual void die()
 	{
+		if (melted)
+		{
+			return;
+		}
+		melted = true;
 		sound.mm_objectPopSound(new Vector2(transform.position.x, transform.position.y));
 		((GooExplosion)GetComponent(typeof(GooExplosion))).Explode();
 		UnityEngine.Object.Destroy(gameObject);

@@ -67,7 +67,7 @@ public class pukerEnemy : generalEnemy, enemy
 
             newParticle = (GameObject)Instantiate(goo, new Vector3(
                 transform.position.x + XSpawn * transform.localScale.x, transform.position.y +
-                UnityEngine.Random.Range(-1, 1) * .2f, 0),
+                UnityEngine.Random.Range(-1, 2) * .2f, 0),
                 Quaternion.identity);
 
             //Have to do this cause the fucking package doesn't have a body type script

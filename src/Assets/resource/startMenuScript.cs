@@ -51,7 +51,7 @@ public class startMenuScript : MonoBehaviour
             //Handle the mainMenu
             if(currentMenu == StartMenuScreens.mainMenu)
             {
-                if(EventSystem.current.currentSelectedGameObject != mainButtons[inputScript.GetCurrentIndex()] &&
+                if(EventSystem.current.currentSelectedGameObject != mainButtons[inputScript.GetCurrentIndex()].gameObject &&
                    PlayerPrefs.GetString("ControlScheme") != "MouseAndKeyboard")
                 {
                     //We should be highlighting a different butotn

@@ -103,7 +103,7 @@ public class StartMenu : MonoBehaviour {
         
     }
     public virtual IEnumerator HandleGamepadSelect() {
-        if (Input.GetButton("MenuSelect")) {
+        if (Input.GetButtonDown("MenuSelect")) {
             {
                 MenuState _switchTmp_0 = menuState;
                 if (_switchTmp_0 == MenuState.Main) {
@@ -141,6 +141,7 @@ public class StartMenu : MonoBehaviour {
                 } else if (_switchTmp_0 == MenuState.Controls) {
                     if (optionMenuIndex == optionButtons.Length - 1) {
                         yield return new WaitForSeconds(0.25f);
+                        ProgressAndPrefs.SaveControlScheme(controlSchemes[selectedSchemeIndex]);
                         SwitchToMain();
                         optionMenuIndex = 0;
                     }

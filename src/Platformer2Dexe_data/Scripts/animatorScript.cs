@@ -84,7 +84,7 @@ public class animatorScript : MonoBehaviour {
             sound.mm_walkSound_stop();
             idleTimer += Time.deltaTime;
             anim.SetFloat("IdleTimer", idleTimer);
-            if (idleTimer > 5f) {
+            if (idleTimer > 5f && idleTimer <= 10f) {
                 anim.SetBool("FootTap", true);
             } else if (idleTimer > 10f) {
                 idleTimer = 0;

@@ -15,7 +15,7 @@ public class blockParams : MonoBehaviour {
         Debug.Log(collision.gameObject.name);
         if (collision.gameObject.name == "Bullet") {
             Transform p = (Transform)Instantiate(liquidType, this.transform.position, Quaternion.identity);
-            Destroy(this);
+            Destroy(this.gameObject);
         }
         
     }

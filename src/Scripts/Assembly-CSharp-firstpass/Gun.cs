@@ -26,7 +26,7 @@ public class Gun : MonoBehaviour
 	public bool airEnabled = true;
 	public bool vacuumEnabled = true;
 	public bool shooterEnabled = true;
-	public int connectedJoysticks;
+	public int connectedJoysticks = -1;
 	private float meltConeSize = 2.03f;
 	private float otherConeSize = 2.1f;
 	private float growSpeed = 0.2f;
@@ -140,7 +140,7 @@ public class Gun : MonoBehaviour
 	// quick check
 	public virtual bool notShootingAny()
 	{
-		return shootingGun == true || shootingMelter == true || shootingVacuum == true? false : true;
+		return shootingGun == true || shootingMelter == true || shootingVacuum == true || shootingAir == true? false : true;
 	}
 
 	public virtual void Awake()
@@ -237,6 +237,7 @@ public class Gun : MonoBehaviour
 			Debug.DrawRay(this.transform.position, direction * firingDist, Color.yellow);
 			if (ObjectManager.scr_gunGooStorage.red > 0)
 			{
+				((Renderer)gunModel.GetComponent<Renderer>()).material.SetTexture("_MainTex", gunRed);
 				this.activeAmmo = Gun.ActiveAmmo.RedSolid;
 				((uiHandler)(this.transform.root) .GetComponentInChildren(typeof(uiHandler))) .SendMessage("displayRedBlock");
 			}
