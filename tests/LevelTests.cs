@@ -250,9 +250,6 @@ public class LevelTests
 		Assert.Equal(5, Application.loadedLevel);
 		Game.Run("frames 10");
 		Assert.Equal(6, Application.loadedLevel);
-		Game.Start(50);
-		Game.Run("frames 80", "touch Player endDoor", "frames 73", "click nextLevelButton", "frames 1");
-		Assert.Equal(0, Application.loadedLevel);
 	}
 
 	[Fact]

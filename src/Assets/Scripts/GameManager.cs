@@ -366,7 +366,7 @@ public class GameManager : MonoBehaviour
             return;
         }
 
-        if (Application.loadedLevel + 1 < Application.levelCount)
+        if (Application.loadedLevel < Application.levelCount)
         {
             loadScriptObj.load(Application.loadedLevel + 1, 1, true);
             return;
