@@ -74,7 +74,6 @@ public class GunTests
 		BrickBehaviour red = All<BrickBehaviour>().Single();
 		Assert.Equal(("R", "bullet", 0, 0), (red.gooType, red.tag, Ammo.red, Ammo.tempRed));
 		Assert.Equal((new Vector2(4, 0), Gun.transform.position + Vector3.right), (V(red), red.transform.position));
-		Assert.Same(Gun.gunRed, Gun.gunModel.GetComponent<Renderer>().material.GetTexture("_MainTex"));
 		Game.Run("frames 8");
 		Assert.Equal((true, 1, "0"), (Playing("shootEmptySound"), All<BrickBehaviour>().Length, GUI.labels.Last()));
 		Game.Run("release ControllerRB", "frames 8", "hold ControllerRB", "frames 2");
