@@ -230,6 +230,7 @@ public class MenuTests
 		SpriteRenderer image = Scenes.Add<SpriteRenderer>(chooser.gameObject);
 		ObjectManager.go_buttonGraphic = graphics;
 		ProgressAndPrefs.SaveControlScheme(ProgressAndPrefs.MOUSEANDKEYBOARD_KEY);
+		Assert.Equal("MouseAndKeyboard", PlayerPrefs.GetString("ControlScheme"));
 		Assert.True(ProgressAndPrefs.IsUsingMouseAndKeyboard());
 		Assert.Same(chooser.keyboardSprite, image.sprite);
 		ProgressAndPrefs.SaveControlScheme(ProgressAndPrefs.LEFTSTICK_KEY);
