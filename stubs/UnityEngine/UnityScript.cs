@@ -12,8 +12,6 @@ namespace Boo.Lang.Runtime
 {
 	public static class RuntimeServices
 	{
-		public static string op_Addition(object a, string b) { return a + b; }
-		public static string op_Addition(string a, object b) { return a + b; }
 		public static object Coerce(object value, Type type)
 		{
 			if (value == null || type.IsInstanceOfType(value)) return value;

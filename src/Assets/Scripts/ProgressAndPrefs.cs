@@ -132,36 +132,35 @@ public static class ProgressAndPrefs
 	{
 		for (int count = 0; count < Application.levelCount; count++)
 		{
-			PlayerPrefs.SetInt(Boo.Lang.Runtime.RuntimeServices.op_Addition(count, "-TotalShot"), 9999);
-			PlayerPrefs.SetInt(Boo.Lang.Runtime.RuntimeServices.op_Addition(count, "-WhiteShot"), 9999);
-			PlayerPrefs.SetInt(Boo.Lang.Runtime.RuntimeServices.op_Addition(count, "-RedShot"), 9999);
-			PlayerPrefs.SetInt(Boo.Lang.Runtime.RuntimeServices.op_Addition(count, "-WhiteCarried"), 0);
-			PlayerPrefs.SetInt(Boo.Lang.Runtime.RuntimeServices.op_Addition(count, "-RedCarried"), 0);
-			PlayerPrefs.SetFloat(Boo.Lang.Runtime.RuntimeServices.op_Addition(count, "-Seconds"), 9999);
-			PlayerPrefs.SetInt(Boo.Lang.Runtime.RuntimeServices.op_Addition(count, "-TotalShotMedal"), 0);
-			PlayerPrefs.SetInt(Boo.Lang.Runtime.RuntimeServices.op_Addition(count, "-WhiteShotMedal"), 0);
-			PlayerPrefs.SetInt(Boo.Lang.Runtime.RuntimeServices.op_Addition(count, "-RedShotMedal"), 0);
-			PlayerPrefs.SetInt(Boo.Lang.Runtime.RuntimeServices.op_Addition(count, "-WhiteCarriedMedal"), 0);
-			PlayerPrefs.SetInt(Boo.Lang.Runtime.RuntimeServices.op_Addition(count, "-RedCarriedMedal"), 0);
-			PlayerPrefs.SetInt(Boo.Lang.Runtime.RuntimeServices.op_Addition(count, "-SecondsMedal"), 0);
-			PlayerPrefs.SetInt(Boo.Lang.Runtime.RuntimeServices.op_Addition(count, "-PossibleMedals"), 0);
+			PlayerPrefs.SetInt(count + "-TotalShot", 9999);
+			PlayerPrefs.SetInt(count + "-WhiteShot", 9999);
+			PlayerPrefs.SetInt(count + "-RedShot", 9999);
+			PlayerPrefs.SetInt(count + "-WhiteCarried", 0);
+			PlayerPrefs.SetInt(count + "-RedCarried", 0);
+			PlayerPrefs.SetFloat(count + "-Seconds", 9999);
+			PlayerPrefs.SetInt(count + "-TotalShotMedal", 0);
+			PlayerPrefs.SetInt(count + "-WhiteShotMedal", 0);
+			PlayerPrefs.SetInt(count + "-RedShotMedal", 0);
+			PlayerPrefs.SetInt(count + "-WhiteCarriedMedal", 0);
+			PlayerPrefs.SetInt(count + "-RedCarriedMedal", 0);
+			PlayerPrefs.SetInt(count + "-SecondsMedal", 0);
+			PlayerPrefs.SetInt(count + "-PossibleMedals", 0);
 		}
 		PlayerPrefs.SetInt("CurrentLevel", 3);
 	}
 	
 	public static int getAllPossibleLevelMedals(int index)
 	{
-		return PlayerPrefs.GetInt(Boo.Lang.Runtime.RuntimeServices.op_Addition(index, "-PossibleMedals"));
+		return PlayerPrefs.GetInt(index + "-PossibleMedals");
 	}
 	
 	public static int[] getAllLevelMedals(int index)
 	{
-		int[] levelMedals = null;
-		levelMedals = new int[4];
-		levelMedals[0] = PlayerPrefs.GetInt(Boo.Lang.Runtime.RuntimeServices.op_Addition(index, "-TotalShotMedal"));
-		levelMedals[1] = PlayerPrefs.GetInt(Boo.Lang.Runtime.RuntimeServices.op_Addition(index, "-WhiteCarriedMedal"));
-		levelMedals[2] = PlayerPrefs.GetInt(Boo.Lang.Runtime.RuntimeServices.op_Addition(index, "-RedCarriedMedal"));
-		levelMedals[3] = PlayerPrefs.GetInt(Boo.Lang.Runtime.RuntimeServices.op_Addition(index, "-SecondsMedal"));
+		int[] levelMedals = new int[4];
+		levelMedals[0] = PlayerPrefs.GetInt(index + "-TotalShotMedal");
+		levelMedals[1] = PlayerPrefs.GetInt(index + "-WhiteCarriedMedal");
+		levelMedals[2] = PlayerPrefs.GetInt(index + "-RedCarriedMedal");
+		levelMedals[3] = PlayerPrefs.GetInt(index + "-SecondsMedal");
 		return levelMedals;
 	}
 	
@@ -171,26 +170,26 @@ public static class ProgressAndPrefs
 		for (int count = 0; count < Application.levelCount; count++)
 		{
 			medalCounts[count] = new UnityScript.Lang.Array(new object[4]);
-			(medalCounts[count] as UnityScript.Lang.Array)[0] = PlayerPrefs.GetInt(Boo.Lang.Runtime.RuntimeServices.op_Addition(count, "-TotalShotMedal"));
-			(medalCounts[count] as UnityScript.Lang.Array)[1] = PlayerPrefs.GetInt(Boo.Lang.Runtime.RuntimeServices.op_Addition(count, "-WhiteCarriedMedal"));
-			(medalCounts[count] as UnityScript.Lang.Array)[2] = PlayerPrefs.GetInt(Boo.Lang.Runtime.RuntimeServices.op_Addition(count, "-RedCarriedMedal"));
-			(medalCounts[count] as UnityScript.Lang.Array)[3] = PlayerPrefs.GetInt(Boo.Lang.Runtime.RuntimeServices.op_Addition(count, "-SecondsMedal"));
+			(medalCounts[count] as UnityScript.Lang.Array)[0] = PlayerPrefs.GetInt(count + "-TotalShotMedal");
+			(medalCounts[count] as UnityScript.Lang.Array)[1] = PlayerPrefs.GetInt(count + "-WhiteCarriedMedal");
+			(medalCounts[count] as UnityScript.Lang.Array)[2] = PlayerPrefs.GetInt(count + "-RedCarriedMedal");
+			(medalCounts[count] as UnityScript.Lang.Array)[3] = PlayerPrefs.GetInt(count + "-SecondsMedal");
 		}
 		return medalCounts;
 	}
 	
 	public static float getBestTime(int index)
 	{
-		return Mathf.Floor(PlayerPrefs.GetFloat(Boo.Lang.Runtime.RuntimeServices.op_Addition(index, "-Seconds")) * 100) / 100;
+		return Mathf.Floor(PlayerPrefs.GetFloat(index + "-Seconds") * 100) / 100;
 	}
 	
 	public static int getBestShots(int index)
 	{
-		return PlayerPrefs.GetInt(Boo.Lang.Runtime.RuntimeServices.op_Addition(index, "-TotalShot"));
+		return PlayerPrefs.GetInt(index + "-TotalShot");
 	}
 	
 	public static int getBestCarried(int index)
 	{
-		return PlayerPrefs.GetInt(Boo.Lang.Runtime.RuntimeServices.op_Addition(index, "-WhiteCarried"));
+		return PlayerPrefs.GetInt(index + "-WhiteCarried");
 	}
 }

@@ -31,7 +31,7 @@ public class ScrollingCredits : MonoBehaviour
 					this.bricks[i] = null;
 				}
 			}
-			Debug.Log(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.bricks.Length, " bricks loaded!"));
+			Debug.Log(this.bricks.Length + " bricks loaded!");
 			this.loaded = true;
 		}
 		else

@@ -27,15 +27,15 @@ public class SolidWall : MonoBehaviour
 		this.mapSizeX = (int)(this.transform.lossyScale.x * 2);
 		float x0 = this.transform.position.x - this.transform.lossyScale.x / 2;
 		float y0 = this.transform.position.y + this.transform.lossyScale.y / 2;
-		GameObject gameobject;
+		GameObject tile;
 		while (this.yIndex < this.mapSizeY)
 		{
 			this.xIndex = 0;
 			while (this.xIndex < this.mapSizeX)
 			{
-				gameobject = (GameObject)UnityEngine.Object.Instantiate(this.tilePrefab, new Vector3(x0 + System.Convert.ToSingle(this.xIndex * 0.5f), y0 - System.Convert.ToSingle(this.yIndex * 0.5f), 0), Quaternion.identity);
-				this.tiles.Add(gameobject.transform);
-				gameobject.transform.name = Boo.Lang.Runtime.RuntimeServices.op_Addition("tile_", localTile);
+				tile = (GameObject)UnityEngine.Object.Instantiate(this.tilePrefab, new Vector3(x0 + this.xIndex * 0.5f, y0 - this.yIndex * 0.5f, 0), Quaternion.identity);
+				this.tiles.Add(tile.transform);
+				tile.transform.name = "tile_" + localTile;
 				localTile++;
 				this.xIndex += 1;
 			}
