@@ -76,7 +76,7 @@ public class GameManager : MonoBehaviour
         deathPanelObj.gameObject.SetActive(false);
         goalsPanelObj.gameObject.SetActive(false);
 
-        controlImageObj = pausePanelObj.transform.FindChild("Controller").GetComponent<Image>() as Image;
+        controlImageObj = pausePanelObj.transform.FindChild("Controller").GetComponent<Image>();
         _animator = pausePanelObj.transform.GetComponent<Animator>();
         loadScriptObj = GameObject.Find("loadingScreen").GetComponent<loadScript>();
         playerControlScript = GameObject.Find("Player").GetComponent<NonPhysicsPlayerTester>();
@@ -208,11 +208,11 @@ public class GameManager : MonoBehaviour
             EventSystem.current.SetSelectedGameObject(levelEndedButtons[inputScript.GetCurrentIndex()].gameObject);
         }
 
-        int totalMetalsPossible = 0;
-        int[] allMetals = ProgressAndPrefs.getAllLevelMedals(Application.loadedLevel);
-        for (int i = 0; i < allMetals.Length; i++)
+        int totalMedals = 0;
+        int[] allMedals = ProgressAndPrefs.getAllLevelMedals(Application.loadedLevel);
+        for (int i = 0; i < allMedals.Length; i++)
         {
-            totalMetalsPossible += allMetals[i];
+            totalMedals += allMedals[i];
         }
 
         if (ProgressAndPrefs.getAllPossibleLevelMedals(Application.loadedLevel) != 0 && !endDoorObj.levelEnded)
@@ -220,31 +220,31 @@ public class GameManager : MonoBehaviour
             goalsPanelObj.gameObject.SetActive(true);
 
             string curTime = levelGoalsScript.getLevelTime().ToString("F2");
-            if (allMetals[3] > 0 && allMetals[3] < 4)
+            if (allMedals[3] > 0 && allMedals[3] < 4)
             {
-                secondsGoalsText.text = "Get to the exit in less than " + "" + levelGoalsScript.secondsGoals[allMetals[3] - 1] + " seconds. " + "(" + curTime + ")";
+                secondsGoalsText.text = "Get to the exit in less than " + levelGoalsScript.secondsGoals[allMedals[3] - 1] + " seconds. " + "(" + curTime + ")";
             }
             else
             {
-                secondsGoalsText.text = "Get to the exit in less than " + "" + ProgressAndPrefs.getBestTime(Application.loadedLevel) + " seconds. " + "(" + curTime + ")";
+                secondsGoalsText.text = "Get to the exit in less than " + ProgressAndPrefs.getBestTime(Application.loadedLevel) + " seconds. " + "(" + curTime + ")";
             }
 
-            if (allMetals[0] > 0 && allMetals[0] < 4)
+            if (allMedals[0] > 0 && allMedals[0] < 4)
             {
-                shotsGoalsText.text = "Shoot less than " + "" + levelGoalsScript.totalShotGoals[allMetals[0] - 1] + " bricks. " + "(" + levelGoalsScript.getTotalShot() + ")";
+                shotsGoalsText.text = "Shoot less than " + levelGoalsScript.totalShotGoals[allMedals[0] - 1] + " bricks. " + "(" + levelGoalsScript.getTotalShot() + ")";
             }
             else
             {
-                shotsGoalsText.text = "Shoot less than " + "" + ProgressAndPrefs.getBestShots(Application.loadedLevel) + " bricks. " + "(" + levelGoalsScript.getTotalShot() + ")";
+                shotsGoalsText.text = "Shoot less than " + ProgressAndPrefs.getBestShots(Application.loadedLevel) + " bricks. " + "(" + levelGoalsScript.getTotalShot() + ")";
             }
 
-            if (allMetals[1] > 0 && allMetals[1] < 4)
+            if (allMedals[1] > 0 && allMedals[1] < 4)
             {
-                carriedGoalsText.text = "Carry " + "" + levelGoalsScript.whiteCarryGoals[allMetals[1] - 1] + " white bricks to the goal. " + "(" + ObjectManager.scr_gunGooStorage.white + ")";
+                carriedGoalsText.text = "Carry " + levelGoalsScript.whiteCarryGoals[allMedals[1] - 1] + " white bricks to the goal. " + "(" + ObjectManager.scr_gunGooStorage.white + ")";
             }
             else
             {
-                carriedGoalsText.text = "Carry " + "" + ProgressAndPrefs.getBestCarried(Application.loadedLevel) + " white bricks to the exit. " + "(" + ObjectManager.scr_gunGooStorage.white + ")";
+                carriedGoalsText.text = "Carry " + ProgressAndPrefs.getBestCarried(Application.loadedLevel) + " white bricks to the exit. " + "(" + ObjectManager.scr_gunGooStorage.white + ")";
             }
         }
     }

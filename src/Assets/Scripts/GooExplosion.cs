@@ -45,15 +45,15 @@ public class GooExplosion : MonoBehaviour
         int particles = red + white + blue;
         for (int i = 0; i < particles; i++)
         {
-            float num = force * -1;
-            Vector2 vector = new Vector2(UnityEngine.Random.Range(num, force), UnityEngine.Random.Range(num, force));
-            float num2 = Mathf.Sqrt(vector.x * vector.x + vector.y * vector.y);
-            float num3 = vector.x / num2;
-            float num4 = vector.y / num2;
-            float num5 = transform.position.x + UnityEngine.Random.Range(0f, radius) * num3 + (xOffset * transform.localScale.x);
-            float num6 = transform.position.y + UnityEngine.Random.Range(0f, radius) * num4 + (yOffset * transform.localScale.y);
+            float minForce = force * -1;
+            Vector2 randomForce = new Vector2(UnityEngine.Random.Range(minForce, force), UnityEngine.Random.Range(minForce, force));
+            float magnitude = Mathf.Sqrt(randomForce.x * randomForce.x + randomForce.y * randomForce.y);
+            float directionX = randomForce.x / magnitude;
+            float directionY = randomForce.y / magnitude;
+            float spawnX = transform.position.x + UnityEngine.Random.Range(0f, radius) * directionX + (xOffset * transform.localScale.x);
+            float spawnY = transform.position.y + UnityEngine.Random.Range(0f, radius) * directionY + (yOffset * transform.localScale.y);
 
-            currentParticle = (DynamicParticle)Instantiate(dynamicParticle, new Vector2(num5, num6), Quaternion.identity);
+            currentParticle = (DynamicParticle)Instantiate(dynamicParticle, new Vector2(spawnX, spawnY), Quaternion.identity);
             if (red > 0)
             {
                 currentParticle.setType("R");
@@ -71,7 +71,7 @@ public class GooExplosion : MonoBehaviour
             }
 
             
-            currentParticle.GetComponent<Rigidbody2D>().AddForce(new Vector2(vector.x, vector.y));
+            currentParticle.GetComponent<Rigidbody2D>().AddForce(new Vector2(randomForce.x, randomForce.y));
         }
     }
 

@@ -19,22 +19,22 @@ public class GooPool : MonoBehaviour
         float ySize = transform.lossyScale.y;
         GameObject gooHolder;
         DynamicParticle gooParticle;
-        float first = transform.position.x;
-        float firstRow = transform.position.y;
+        float currentX = transform.position.x;
+        float currentY = transform.position.y;
 
-        for (int level = 0; level < ySize; level++)
+        for (int row = 0; row < ySize; row++)
         {
-            first = transform.position.x;
+            currentX = transform.position.x;
             for (int i = 0; i < xSize; i++)
             {
-                gooHolder = (GameObject)Instantiate(gooPrefab, new Vector2(first, firstRow), Quaternion.identity);
+                gooHolder = (GameObject)Instantiate(gooPrefab, new Vector2(currentX, currentY), Quaternion.identity);
                 gooParticle = (DynamicParticle)gooHolder.GetComponent(typeof(DynamicParticle));
                 gooParticle.setType(gooType);
                 
-                first += 0.251F;
-                gooHolder.transform.name = "goo_" + level + "_" + i;
+                currentX += 0.251F;
+                gooHolder.transform.name = "goo_" + row + "_" + i;
             }
-            firstRow -= 0.251F;
+            currentY -= 0.251F;
         }
     }
 

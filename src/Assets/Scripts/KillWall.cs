@@ -20,37 +20,37 @@ public class KillWall : MonoBehaviour
 			currentX = transform.position.x;
 			for (int column = 0; column < width; column++)
 			{
-				GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(brickPrefab, new Vector2(currentX, currentY), Quaternion.identity);
-				gameObject.GetComponent<Rigidbody2D>().fixedAngle = true;
+				GameObject brick = (GameObject)UnityEngine.Object.Instantiate(brickPrefab, new Vector2(currentX, currentY), Quaternion.identity);
+				brick.GetComponent<Rigidbody2D>().fixedAngle = true;
 				if (direction == DIRECTIONS.DOWN)
 				{
-					Vector3 scale = gameObject.transform.localScale;
+					Vector3 scale = brick.transform.localScale;
 					scale.y = -1f;
-					gameObject.transform.localScale = scale;
-					Vector3 position = gameObject.transform.position;
+					brick.transform.localScale = scale;
+					Vector3 position = brick.transform.position;
 					position.y = position.y - 0.5f;
-					gameObject.transform.position = position;
+					brick.transform.position = position;
 				}
 				if (direction == DIRECTIONS.LEFT)
 				{
-					Vector3 angles = gameObject.transform.localEulerAngles;
+					Vector3 angles = brick.transform.localEulerAngles;
 					angles.z = 90f;
-					gameObject.transform.localEulerAngles = angles;
-					Vector3 position = gameObject.transform.position;
+					brick.transform.localEulerAngles = angles;
+					Vector3 position = brick.transform.position;
 					position.y = position.y - 0.5f;
-					gameObject.transform.position = position;
+					brick.transform.position = position;
 				}
 				if (direction == DIRECTIONS.RIGHT)
 				{
-					Vector3 angles = gameObject.transform.localEulerAngles;
+					Vector3 angles = brick.transform.localEulerAngles;
 					angles.z = -90f;
-					gameObject.transform.localEulerAngles = angles;
-					Vector3 position = gameObject.transform.position;
+					brick.transform.localEulerAngles = angles;
+					Vector3 position = brick.transform.position;
 					position.x = position.x + 0.5f;
-					gameObject.transform.position = position;
+					brick.transform.position = position;
 				}
 				currentX = currentX + 0.5f;
-				gameObject.transform.name = "brick_" + row + "_" + column;
+				brick.transform.name = "brick_" + row + "_" + column;
 			}
 			currentY = currentY - 0.5f;
 		}

@@ -105,8 +105,8 @@ public class StartMenu : MonoBehaviour {
     public virtual IEnumerator HandleGamepadSelect() {
         if (Input.GetButtonDown("MenuSelect")) {
             {
-                MenuState _switchTmp_0 = menuState;
-                if (_switchTmp_0 == MenuState.Main) {
+                MenuState currentState = menuState;
+                if (currentState == MenuState.Main) {
                     if (mainMenuIndex == 0) {
                         yield return new WaitForSeconds(0.25f);
                         StartGame();
@@ -124,8 +124,8 @@ public class StartMenu : MonoBehaviour {
                         QuitGame();
                     }
                     
-                } else if (_switchTmp_0 == MenuState.Load) {
-                } else if (_switchTmp_0 == MenuState.LevelSelect) {
+                } else if (currentState == MenuState.Load) {
+                } else if (currentState == MenuState.LevelSelect) {
                     for (int i = 0; i < levels.Length; i++) {
                         if (levelMenuIndex == i) {
                             yield return new WaitForSeconds(0.25f);
@@ -138,7 +138,7 @@ public class StartMenu : MonoBehaviour {
                         levelMenuIndex = 0;
                     }
                     
-                } else if (_switchTmp_0 == MenuState.Controls) {
+                } else if (currentState == MenuState.Controls) {
                     if (optionMenuIndex == optionButtons.Length - 1) {
                         yield return new WaitForSeconds(0.25f);
                         ProgressAndPrefs.SaveControlScheme(controlSchemes[selectedSchemeIndex]);
@@ -282,10 +282,10 @@ public class StartMenu : MonoBehaviour {
     public virtual void SwitchToMain() {
         menuState = MenuState.Main;
     }
-    public virtual void StartLevelFromLevelSelect(int levelName) {
+    public virtual void StartLevelFromLevelSelect(int levelIndex) {
         ProgressAndPrefs.NotAtCheckpoint();
         ProgressAndPrefs.InitiateLoading();
-        loadingScreenScript.load(levelName, 1, true);
+        loadingScreenScript.load(levelIndex, 1, true);
     }
     public virtual void QuitGame() {
         Application.Quit();

@@ -65,7 +65,7 @@ public class bombSpawner : MonoBehaviour, ActiveObject
                 if (isFree)
                 {
                     gap = timeGap;
-                    var bomb = Instantiate(enemy, new Vector3(transform.position.x + (float)(Mathf.Cos(outAngle) * (spawnDistance + bombSize * 0.35f) ), transform.position.y + (float)(Mathf.Sin(outAngle) * (spawnDistance+bombSize*0.35f)), 0), Quaternion.identity);
+                    var bomb = Instantiate(enemy, new Vector3(transform.position.x + Mathf.Cos(outAngle) * (spawnDistance + bombSize * 0.35f), transform.position.y + Mathf.Sin(outAngle) * (spawnDistance+bombSize*0.35f), 0), Quaternion.identity);
                     
                     sound.mm_bombSpawnSound(new Vector2(transform.position.x, transform.position.y));
                     ((bombenemy)bomb.GetComponent(typeof(bombenemy))).UpdateScale(bombSize);
@@ -94,11 +94,11 @@ public class bombSpawner : MonoBehaviour, ActiveObject
     {
         float boxCastScale = 0.3f * transform.localScale.x;
         Vector2 boxSize = new Vector2(boxCastScale, boxCastScale);
-        Vector2 xWidth = new Vector2(transform.position.x, transform.position.y);
-        Vector2 direction2 = new Vector2(Mathf.Cos(outAngle), Mathf.Sin(outAngle));
+        Vector2 origin = new Vector2(transform.position.x, transform.position.y);
+        Vector2 direction = new Vector2(Mathf.Cos(outAngle), Mathf.Sin(outAngle));
         RaycastHit2D[] hit;
-        hit = Physics2D.BoxCastAll(xWidth, boxSize, 0.0f, direction2, spawnDistance + bombSize * 0.35f);
-        Debug.DrawRay(xWidth, direction2 * spawnDistance, Color.yellow);
+        hit = Physics2D.BoxCastAll(origin, boxSize, 0.0f, direction, spawnDistance + bombSize * 0.35f);
+        Debug.DrawRay(origin, direction * spawnDistance, Color.yellow);
         for (int i = 0; i<hit.Length;i++) {
 			if ( hit[i].transform.gameObject.tag == "bullet" || hit[i].transform.gameObject.tag == "meltable" || hit[i].transform.gameObject.tag == "stationary" || hit[i].transform.gameObject.tag == "Player" || hit[i].transform.gameObject.tag == "enemy"){
 				if (hit[i].transform.gameObject.name!=gameObject.name) {

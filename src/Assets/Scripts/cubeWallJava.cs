@@ -29,14 +29,14 @@ public class cubeWallJa : MonoBehaviour
     /// <param name='length'>
     /// Length.
     /// </param>
-    /// <param name='weight'>
-    /// Weight.
+    /// <param name='height'>
+    /// Height.
     /// </param>
-    public virtual void createWall(int length, int weight)
+    public virtual void createWall(int length, int height)
     {
         for (int i = 0; i < length; i++)
         {
-            for (int j = 0; j < weight; j++)
+            for (int j = 0; j < height; j++)
             {
               
             }
@@ -85,11 +85,11 @@ public class cubeWallJava : MonoBehaviour
     }
 
 
-    public virtual void createWall(int length, int weight)
+    public virtual void createWall(int length, int height)
     {
         for (int i = 0; i < length; i++)
         {
-            for (int j = 0; j < weight; j++)
+            for (int j = 0; j < height; j++)
             {
                 currentBrick =  (Transform) Instantiate(prefab, new Vector3(this.transform.position.x+i*0.25f, this.transform.position.y+j*0.25f, this.transform.position.z), Quaternion.identity);
                 ((BrickBehaviour)currentBrick.gameObject.GetComponent(typeof(BrickBehaviour))).SetBrickType(gooType);

@@ -58,8 +58,8 @@ public class endScript : MonoBehaviour
             Vector3 movetoPos = new Vector3(transform.position.x+12, transform.position.y-1,transform.position.z);
             animateTime = Vector3.Distance(movetoPos, playerPos.transform.position) /2 / charSpeed;
             mainCamera = GameObject.Find("Camera");
-            MonoBehaviour cs = ((MonoBehaviour)mainCamera.GetComponent("mainCameraScript"));
-            cs.SendMessage("lockCamera", cs.transform.position);
+            MonoBehaviour cameraScript = ((MonoBehaviour)mainCamera.GetComponent("mainCameraScript"));
+            cameraScript.SendMessage("lockCamera", cameraScript.transform.position);
 
             // Get the melterman animation
             GameObject melter = GameObject.Find("MelterManFinal");
@@ -101,7 +101,7 @@ public class endScript : MonoBehaviour
             } 
             else if(!stoped)
             {
-                playerPos.transform.position = playerPos.transform.position = new Vector3(playerPos.transform.position.x + charSpeed / 30 ,  playerPos.transform.position.y, playerPos.transform.position.z);
+                playerPos.transform.position = new Vector3(playerPos.transform.position.x + charSpeed / 30 ,  playerPos.transform.position.y, playerPos.transform.position.z);
             }
 
 

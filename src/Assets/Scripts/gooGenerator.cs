@@ -57,7 +57,7 @@ public class gooGenerator : MonoBehaviour, ActiveObject
 	public void FixedUpdate ()
 	{
 		if (faucetOn) {
-			angle = this.transform.rotation.eulerAngles.z * 3.1415927f / 180; 
+			angle = this.transform.rotation.eulerAngles.z * Mathf.PI / 180; 
 			bool faucetReady = checkForFire ();
 			if (gap <= 0) {
 				if (faucetReady) {
@@ -103,12 +103,12 @@ public class gooGenerator : MonoBehaviour, ActiveObject
 	{
 		Vector2 size = new Vector2 (0.2f, 0.2f);
 		float castDistance = 0.5f;
-		Vector2 poe = new Vector2 (transform.position.x, transform.position.y);
-		Vector2 relocate = new Vector2 (Mathf.Cos (angle), Mathf.Sin (angle));
+		Vector2 origin = new Vector2 (transform.position.x, transform.position.y);
+		Vector2 direction = new Vector2 (Mathf.Cos (angle), Mathf.Sin (angle));
 
-		RaycastHit2D[] checks = Physics2D.BoxCastAll (poe, size, 0, relocate, castDistance);
+		RaycastHit2D[] checks = Physics2D.BoxCastAll (origin, size, 0, direction, castDistance);
 
-		Debug.DrawRay (poe, relocate, Color.red, 0.5f);
+		Debug.DrawRay (origin, direction, Color.red, 0.5f);
 
 		if (gooType != "R") {
 			for (int i = 0; i < checks.Length; i++) {

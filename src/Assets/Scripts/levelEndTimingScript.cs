@@ -7,7 +7,7 @@ public class levelEndTimingScript : MonoBehaviour
 {
 	public float timing;
 	Image imageScript;
-	Animator animatorScript;
+	Animator animator;
 	levelEnderScript levelEnder;
 	int imageIndex;
 	bool startTimerBool;
@@ -18,9 +18,9 @@ public class levelEndTimingScript : MonoBehaviour
 	{
 		sound = (SoundController)GameObject.Find ("SoundControllerObj").GetComponent (typeof(SoundController));
 		imageScript = (Image)GetComponent (typeof(Image));
-		animatorScript = (Animator)GetComponent (typeof(Animator));
+		animator = (Animator)GetComponent (typeof(Animator));
 		imageScript.enabled = false;
-		animatorScript.enabled = false;
+		animator.enabled = false;
 		startTimerBool = false;
 		levelEnder = (levelEnderScript)GameObject.Find ("levelEnder").GetComponent (typeof(levelEnderScript));
 		StartCoroutine (WaitForRealSeconds (timing));
@@ -36,13 +36,13 @@ public class levelEndTimingScript : MonoBehaviour
 	{
 		yield return new WaitForSeconds (waitTime);
 		imageScript.enabled = true;
-		animatorScript.enabled = true;
+		animator.enabled = true;
 		enabled = false;
 		if (imageIndex == 2) {
-			animatorScript.Play ("goldStarAnim");
+			animator.Play ("goldStarAnim");
 			sound.mm_dingSound ();
 		} else if (imageIndex == 1) {
-			animatorScript.Play ("blueStarAnim");
+			animator.Play ("blueStarAnim");
 			imageScript.overrideSprite = levelEnder.starSprite [1];
 		}
 

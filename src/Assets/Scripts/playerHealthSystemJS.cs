@@ -73,29 +73,29 @@ public class playerHealthSystemJS : MonoBehaviour
 				
 				//Move player X direction
 				var playerXPosSave = PlayerPrefs.GetFloat("XPosition");
-				var yetAnotherTempVector = gameObject.transform.position;
-				yetAnotherTempVector.x = playerXPosSave;
-				gameObject.transform.position = yetAnotherTempVector;
+				var positionWithNewX = gameObject.transform.position;
+				positionWithNewX.x = playerXPosSave;
+				gameObject.transform.position = positionWithNewX;
 				
 				//Move player Y direction
 				var playerYPosSave = PlayerPrefs.GetFloat("YPosition");
-				var anotherTempVector = gameObject.transform.position;
-				anotherTempVector.y = playerYPosSave;
-				gameObject.transform.position = anotherTempVector;
+				var positionWithNewY = gameObject.transform.position;
+				positionWithNewY.y = playerYPosSave;
+				gameObject.transform.position = positionWithNewY;
 			}
 			else 
 			{
 					//Move player X direction
 					var startDoorXPos = GameObject.Find("startDoor").transform.position.x;
-					var yetAnotherTempVector = gameObject.transform.position;
-					yetAnotherTempVector.x = startDoorXPos;
-					gameObject.transform.position = yetAnotherTempVector;
+					var positionWithNewX = gameObject.transform.position;
+					positionWithNewX.x = startDoorXPos;
+					gameObject.transform.position = positionWithNewX;
 				
 					//Move player Y direction
 					var startDoorYPos = GameObject.Find("startDoor").transform.position.y ;
-					var anotherTempVector = gameObject.transform.position;
-					anotherTempVector.y = startDoorYPos;
-					gameObject.transform.position = anotherTempVector;
+					var positionWithNewY = gameObject.transform.position;
+					positionWithNewY.y = startDoorYPos;
+					gameObject.transform.position = positionWithNewY;
 			}
 		} 
 	}
@@ -211,9 +211,7 @@ public class playerHealthSystemJS : MonoBehaviour
 
     public virtual void dead()
 	{
-        bool controllable = true;
-
-		if (!isdead && ((NonPhysicsPlayerTester)GetComponent(typeof(NonPhysicsPlayerTester))).isControllable == controllable)
+		if (!isdead && ((NonPhysicsPlayerTester)GetComponent(typeof(NonPhysicsPlayerTester))).isControllable)
 		{
 			isdead = true;
 			((Gun)GetComponentInChildren(typeof(Gun))).RemoveAll();
@@ -232,18 +230,18 @@ public class playerHealthSystemJS : MonoBehaviour
 			((NonPhysicsPlayerTester)GetComponent(typeof(NonPhysicsPlayerTester))).isControllable = false;
 			
 			//Disable gun
-			((Behaviour)((Gun)GetComponentInChildren(typeof(Gun)))).enabled = false;
+			((Gun)GetComponentInChildren(typeof(Gun))).enabled = false;
 			
 			//Release liquid mass in gun
 			((GooExplosion)GetComponent(typeof(GooExplosion))).Explode();
 			
 			//Make invisible
-			((Renderer)((SpriteRenderer)GetComponent(typeof(SpriteRenderer)))).enabled = false;
+			((SpriteRenderer)GetComponent(typeof(SpriteRenderer))).enabled = false;
             animationObj.SetActive(false);
             gunModelObj.SetActive(false);
 			
 			//Disable Collider
-			((Behaviour)((BoxCollider2D)gameObject.GetComponent(typeof(BoxCollider2D)))).enabled = false;
+			((BoxCollider2D)gameObject.GetComponent(typeof(BoxCollider2D))).enabled = false;
 			
 			ObjectManager.scr_sound.mm_redSound_stop(); //Not while dying
 		}

@@ -40,8 +40,8 @@ public class projectileBullet : MonoBehaviour
         //If we have hit the player
         if(coll.gameObject.tag == "Player")
         {
-            var temp = (playerHealthSystemJS)coll.gameObject.GetComponent(typeof(playerHealthSystemJS));
-            temp.dead();
+            var playerHealth = (playerHealthSystemJS)coll.gameObject.GetComponent(typeof(playerHealthSystemJS));
+            playerHealth.dead();
             Object.Destroy(gameObject);
 		} else if (coll.gameObject.tag == "stationary" || coll.gameObject.tag == "bullet" || coll.gameObject.tag == "brick" || coll.gameObject.tag == "DynamicParticle" || coll.gameObject.tag == "conveyor" || coll.gameObject.tag == "rotatingGear" || coll.gameObject.tag == "meltable") {
             Object.Destroy(gameObject);

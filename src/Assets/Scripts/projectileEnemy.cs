@@ -19,7 +19,7 @@ public class projectileEnemy : generalEnemy, enemy
     public virtual void Awake()
     {
         currentCD = 0;
-        playerPositionTemp = GameObject.Find ("Player");
+        player = GameObject.Find ("Player");
         sound = (SoundController)GameObject.Find("SoundControllerObj").GetComponent(typeof(SoundController));
         foreach (var gun in transform)
         {
@@ -27,7 +27,7 @@ public class projectileEnemy : generalEnemy, enemy
         }
     }
     private Transform turretGun; //Points turret to the correct spot
-    private GameObject playerPositionTemp;
+    private GameObject player;
     private SoundController sound;
 
     public virtual void Update()
@@ -65,8 +65,8 @@ public class projectileEnemy : generalEnemy, enemy
         var spawnedBullet = (Transform)Object.Instantiate(bullet, new Vector2(turretGun.transform.position.x, turretGun.transform.position.y), Quaternion.identity);
         ((Rigidbody2D)spawnedBullet.GetComponent(typeof(Rigidbody2D))).velocity = transform.TransformDirection(res * bulletSpeed);
         //Tell the bullet who shot it
-        var temp = (projectileBullet)spawnedBullet.GetComponent(typeof(projectileBullet));
-        temp.SetParentEnemy(gameObject);
+        var bulletScript = (projectileBullet)spawnedBullet.GetComponent(typeof(projectileBullet));
+        bulletScript.SetParentEnemy(gameObject);
 	
     }
     
@@ -79,8 +79,8 @@ public class projectileEnemy : generalEnemy, enemy
     {
         //Getting the TANgent
         Vector2 relative = new Vector2(0, 0);
-        relative.x = playerPositionTemp.transform.position.x - transform.position.x;
-        relative.y = playerPositionTemp.transform.position.y - transform.position.y;
+        relative.x = player.transform.position.x - transform.position.x;
+        relative.y = player.transform.position.y - transform.position.y;
         float angle = Mathf.Atan(relative.y / relative.x) * 180 / Mathf.PI;
         //To handle negative x-values
         if(relative.x < 0)
@@ -121,12 +121,12 @@ public class projectileEnemy : generalEnemy, enemy
         
         if (!headIsWhite)
         {
-            var temp = (GooExplosion)spawnedHead.GetComponent(typeof(GooExplosion));
-            var keep = temp.startingRed;
-            temp.startingRed = temp.startingWhite;
-            temp.startingWhite = keep;
-            var temp2 = (MeltableSprite)spawnedHead.GetComponent(typeof(MeltableSprite));
-            temp2.changeSpriteBaseOnGooAmount();
+            var headExplosion = (GooExplosion)spawnedHead.GetComponent(typeof(GooExplosion));
+            var keep = headExplosion.startingRed;
+            headExplosion.startingRed = headExplosion.startingWhite;
+            headExplosion.startingWhite = keep;
+            var headSprite = (MeltableSprite)spawnedHead.GetComponent(typeof(MeltableSprite));
+            headSprite.changeSpriteBaseOnGooAmount();
         }
 	
 		return UnityRuntimeServices.EmptyEnumerator;

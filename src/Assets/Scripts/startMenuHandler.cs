@@ -32,13 +32,13 @@ public partial class startMenuHandler : MonoBehaviour
 		levelSelectMenuActive = false;
 		newGameButton = GameObject.Find("newGame");
 		if (ProgressAndPrefs.getAllPossibleLevelMedals(25) == 0) {
-			Button ua;
-			for (int a = 0,b = ((Array)hotcoreOnButtons).Length; a < b; a++) {
-				ua = hotcoreOnButtons[a];
-				ua.interactable = false;
-				((Text)ua.GetComponentInChildren(typeof(Text))).text = "Beat the game to unlock HotCore Mode!";
-				((Graphic)((Text)ua.GetComponentInChildren(typeof(Text)))).color = Color.white;
-				((Text)ua.GetComponentInChildren(typeof(Text))).fontSize = 45;
+			Button hotcoreButton;
+			for (int a = 0,b = hotcoreOnButtons.Length; a < b; a++) {
+				hotcoreButton = hotcoreOnButtons[a];
+				hotcoreButton.interactable = false;
+				((Text)hotcoreButton.GetComponentInChildren(typeof(Text))).text = "Beat the game to unlock HotCore Mode!";
+				((Text)hotcoreButton.GetComponentInChildren(typeof(Text))).color = Color.white;
+				((Text)hotcoreButton.GetComponentInChildren(typeof(Text))).fontSize = 45;
 			}
 		}
 		else {
@@ -140,7 +140,7 @@ public partial class startMenuHandler : MonoBehaviour
 	
 	public virtual void switchToLevelSelect() {
 		cameraState = cameraTransitionStates.movingToLevelSelect;
-		((Animator)((Component)Camera.main).GetComponent(typeof(Animator))).Play("mainToLevelSelect");
+		((Animator)Camera.main.GetComponent(typeof(Animator))).Play("mainToLevelSelect");
 		startScript.switchToLevelSelect();
 		mainPanel.gameObject.SetActive(false);
 		dataText.gameObject.SetActive(false);
@@ -164,12 +164,12 @@ public partial class startMenuHandler : MonoBehaviour
 		Button hotcoreButton;
 		levelSelectButtonScript levelButton;
 		if (disableHotcoreButton) {
-			for (int i = 0,il = ((Array)hotcoreOnButtons).Length; i < il; i++) {
+			for (int i = 0,il = hotcoreOnButtons.Length; i < il; i++) {
 				hotcoreButton = hotcoreOnButtons[i];
 				if (hotcoreButton.gameObject.activeInHierarchy) {
 					hotcoreButton.interactable = false;
 					((Text)hotcoreButton.GetComponentInChildren(typeof(Text))).text = "Beat the game to unlock HotCore Mode!";
-					((Graphic)((Text)hotcoreButton.GetComponentInChildren(typeof(Text)))).color = Color.white;
+					((Text)hotcoreButton.GetComponentInChildren(typeof(Text))).color = Color.white;
 					((Text)hotcoreButton.GetComponentInChildren(typeof(Text))).fontSize = 45;
 				}
 			}
@@ -197,12 +197,12 @@ public partial class startMenuHandler : MonoBehaviour
 			EventSystem.current.SetSelectedGameObject(levelSelectPageDefaults[levelSelectPageIndex]);
 		}
 		if (disableHotcoreButton) {
-			for (int a = 0,b = ((Array)hotcoreOnButtons).Length; a < b; a++) {
+			for (int a = 0,b = hotcoreOnButtons.Length; a < b; a++) {
 				hotcoreButton = hotcoreOnButtons[a];
 				if (hotcoreButton.gameObject.activeInHierarchy) {
 					hotcoreButton.interactable = false;
 					((Text)hotcoreButton.GetComponentInChildren(typeof(Text))).text = "Beat the game to unlock HotCore Mode!";
-					((Graphic)((Text)hotcoreButton.GetComponentInChildren(typeof(Text)))).color = Color.white;
+					((Text)hotcoreButton.GetComponentInChildren(typeof(Text))).color = Color.white;
 					((Text)hotcoreButton.GetComponentInChildren(typeof(Text))).fontSize = 45;
 				}
 			}
@@ -221,12 +221,12 @@ public partial class startMenuHandler : MonoBehaviour
 		Button hotcoreButton;
 		levelSelectButtonScript levelButton;
 		if (disableHotcoreButton) {
-			for (int a = 0,b = ((Array)hotcoreOnButtons).Length; a < b; a++) {
+			for (int a = 0,b = hotcoreOnButtons.Length; a < b; a++) {
 				hotcoreButton = hotcoreOnButtons[a];
 				if (hotcoreButton.gameObject.activeInHierarchy) {
 					hotcoreButton.interactable = false;
 					((Text)hotcoreButton.GetComponentInChildren(typeof(Text))).text = "Beat the game to unlock HotCore Mode!";
-					((Graphic)((Text)hotcoreButton.GetComponentInChildren(typeof(Text)))).color = Color.white;
+					((Text)hotcoreButton.GetComponentInChildren(typeof(Text))).color = Color.white;
 					((Text)hotcoreButton.GetComponentInChildren(typeof(Text))).fontSize = 45;
 				}
 			}
@@ -247,7 +247,7 @@ public partial class startMenuHandler : MonoBehaviour
 		startScript.switchToMain();
 		dataText.gameObject.SetActive(false);
 		if (levelPanel.gameObject.active) {
-			((Animator)((Component)Camera.main).GetComponent(typeof(Animator))).Play("levelSelectToMain");
+			((Animator)Camera.main.GetComponent(typeof(Animator))).Play("levelSelectToMain");
 			levelInfoPanel.gameObject.SetActive(false);
 			levelHolder.gameObject.SetActive(false);
 			levelSelectMenuActive = false;
@@ -255,7 +255,7 @@ public partial class startMenuHandler : MonoBehaviour
 		if (optionsPanel.gameObject.active) {
 			((Animator)optionsPanel.GetComponent(typeof(Animator))).Play("optionsMenuSlide");
 			optionsPanel.gameObject.SetActive(false);
-			((Animator)((Component)Camera.main).GetComponent(typeof(Animator))).Play("optionsToMain");
+			((Animator)Camera.main.GetComponent(typeof(Animator))).Play("optionsToMain");
 		}
 	}
 	
@@ -266,7 +266,7 @@ public partial class startMenuHandler : MonoBehaviour
 	
 	public virtual void switchToOptions() {
 		cameraState = cameraTransitionStates.movingToOptions;
-		((Animator)((Component)Camera.main).GetComponent(typeof(Animator))).Play("mainToOptions");
+		((Animator)Camera.main.GetComponent(typeof(Animator))).Play("mainToOptions");
 		startScript.switchToOptions();
 		optionsPanel.gameObject.SetActive(true);
 		dataText.gameObject.SetActive(false);
@@ -351,7 +351,7 @@ public partial class startMenuHandler : MonoBehaviour
 			Image[] images = GetComponentsInChildren<Image>(true);
 			Image image;
 			for (int a = 0, b = images.Length; a < b; a++) {
-				image = (Image)images[a];
+				image = images[a];
 				for (int i = 0, il = Math.Min(fromAssets.Length, toAssets.Length); i < il; i++) {
 					if (fromAssets[i] != null && image.sprite == fromAssets[i]) {
 						image.sprite = toAssets[i];
@@ -362,7 +362,7 @@ public partial class startMenuHandler : MonoBehaviour
 		}
 		GameObject bg = GameObject.Find("bg");
 		if (bg != null && backgroundMaterials != null && backgroundIndex < backgroundMaterials.Length) {
-			((Renderer)bg.GetComponent<Renderer>()).material.SetTexture("_MainTex", backgroundMaterials[backgroundIndex]);
+			bg.GetComponent<Renderer>().material.SetTexture("_MainTex", backgroundMaterials[backgroundIndex]);
 		}
 	}
 	

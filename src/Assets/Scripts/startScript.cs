@@ -69,8 +69,8 @@ public class startScript : MonoBehaviour {
         stoped = false;
         doorOpened = false;
 
-        Component cs2 = mainCamera.GetComponent("mainCameraScript");
-        cs2.SendMessage("lockCamera", startPoint);
+        Component cameraScript = mainCamera.GetComponent("mainCameraScript");
+        cameraScript.SendMessage("lockCamera", startPoint);
         
         playerPos.transform.position = playerStartingPoint;
 
@@ -114,9 +114,9 @@ public class startScript : MonoBehaviour {
         ((Gun)playerPos.GetComponentInChildren(typeof(Gun))).shooterEnabled = shooterStatus; 
 
 
-        Component cs2 = mainCamera.GetComponent("mainCameraScript");
+        Component cameraScript = mainCamera.GetComponent("mainCameraScript");
         disableOthers = false;
-        cs2.SendMessage("unlockCamera");
+        cameraScript.SendMessage("unlockCamera");
 
     }    
 }

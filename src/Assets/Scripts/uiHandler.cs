@@ -77,31 +77,31 @@ public class uiHandler : MonoBehaviour {
     }
     
     public System.Object scaleText (){
-    	System.Object temp = null;
+    	System.Object fontSize = null;
         if(color == "red"){
             if( ObjectManager.scr_gunGooStorage.red >= 100 &&  ObjectManager.scr_gunGooStorage.red < 1000){
-                temp = 65f * Screen.width / 1920f;
+                fontSize = 65f * Screen.width / 1920f;
                 digitCount = 3;
             }else if(ObjectManager.scr_gunGooStorage.red >= 1000){
-                temp = 50f * Screen.width / 1920f;
+                fontSize = 50f * Screen.width / 1920f;
                 digitCount = 4;
             }else{
-                temp = 75f * Screen.width / 1920f;
+                fontSize = 75f * Screen.width / 1920f;
                 digitCount = 1;
             }
         }else{
             if( ObjectManager.scr_gunGooStorage.white >= 100 &&  ObjectManager.scr_gunGooStorage.white < 1000){
-                temp = 65f * Screen.width / 1920f;
+                fontSize = 65f * Screen.width / 1920f;
                 digitCount = 3;
             }else if(ObjectManager.scr_gunGooStorage.white >= 1000){
-                temp = 50f * Screen.width / 1920f;
+                fontSize = 50f * Screen.width / 1920f;
                 digitCount = 4;
             }else{
-                temp = 75f * Screen.width / 1920f;
+                fontSize = 75f * Screen.width / 1920f;
                 digitCount = 1;
             }
         }
-        return temp;
+        return fontSize;
     }
     
     public void  centerDisplay (){
