@@ -85,7 +85,7 @@ public class Gun : MonoBehaviour
 	public virtual void saveControls(Gun.ControlScheme scheme)
 	{
 		controlScheme = scheme;
-		ProgressAndPrefs.SaveControlScheme(((System.Enum)scheme).ToString());
+		ProgressAndPrefs.SaveControlScheme(scheme.ToString());
 	}
 	
 	public virtual float getNormalX()
@@ -150,16 +150,16 @@ public class Gun : MonoBehaviour
 	
 	public virtual void Start()
 	{
-		rightCheck = (NonPhysicsPlayerTester)((Transform)this.transform.parent).GetComponent(typeof(NonPhysicsPlayerTester));
+		rightCheck = (NonPhysicsPlayerTester)this.transform.parent.GetComponent(typeof(NonPhysicsPlayerTester));
 		
-		buttonGraphic = ((GameObject)GameObject.Find("Button Graphics"));
+		buttonGraphic = GameObject.Find("Button Graphics");
 		if (buttonGraphic != null)
 		{
-			IEnumerator tempEnumerator8 = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(buttonGraphic.transform);
-			while (tempEnumerator8.MoveNext())
+			IEnumerator childEnumerator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(buttonGraphic.transform);
+			while (childEnumerator.MoveNext())
 			{
-				Transform child = (Transform)Boo.Lang.Runtime.RuntimeServices.Coerce(tempEnumerator8.Current, typeof(Transform));
-				((buttonChooser)child.gameObject.GetComponent(typeof(buttonChooser))).updateButtons(((System.Enum)controlScheme).ToString());
+				Transform child = (Transform)Boo.Lang.Runtime.RuntimeServices.Coerce(childEnumerator.Current, typeof(Transform));
+				((buttonChooser)child.gameObject.GetComponent(typeof(buttonChooser))).updateButtons(controlScheme.ToString());
 			}
 		}
 		
@@ -172,7 +172,7 @@ public class Gun : MonoBehaviour
 	
 	public virtual void setControlScheme()
 	{
-		int joysticks = ((int)(UnityEngine.Input.GetJoystickNames()).Length);
+		int joysticks = UnityEngine.Input.GetJoystickNames().Length;
 		if (connectedJoysticks != joysticks)
 		{
 			connectedJoysticks = joysticks;
@@ -198,7 +198,7 @@ public class Gun : MonoBehaviour
 	{
 		if (ObjectManager.scr_gunGooStorage.red == 0 && activeAmmo == Gun.ActiveAmmo.RedSolid)
 		{
-			((Renderer)gunModel.GetComponent<Renderer>()).material.SetTexture("_MainTex", gunWhite);
+			gunModel.GetComponent<Renderer>().material.SetTexture("_MainTex", gunWhite);
 			activeAmmo = Gun.ActiveAmmo.WhiteSolid;
 			((uiHandler)(this.transform.root) .GetComponentInChildren(typeof(uiHandler))) .SendMessage("displayWhiteBlock");
 		}	
@@ -208,7 +208,7 @@ public class Gun : MonoBehaviour
 	{
 		if (activeAmmo != Gun.ActiveAmmo.RedSolid)
 		{
-			((Renderer)gunModel.GetComponent<Renderer>()).material.SetTexture("_MainTex", gunRed);
+			gunModel.GetComponent<Renderer>().material.SetTexture("_MainTex", gunRed);
 			activeAmmo = Gun.ActiveAmmo.RedSolid;
 			((uiHandler)(this.transform.root) .GetComponentInChildren(typeof(uiHandler))) .SendMessage("displayRedBlock");
 		}
@@ -237,23 +237,23 @@ public class Gun : MonoBehaviour
 			Debug.DrawRay(this.transform.position, direction * firingDist, Color.yellow);
 			if (ObjectManager.scr_gunGooStorage.red > 0)
 			{
-				((Renderer)gunModel.GetComponent<Renderer>()).material.SetTexture("_MainTex", gunRed);
+				gunModel.GetComponent<Renderer>().material.SetTexture("_MainTex", gunRed);
 				this.activeAmmo = Gun.ActiveAmmo.RedSolid;
 				((uiHandler)(this.transform.root) .GetComponentInChildren(typeof(uiHandler))) .SendMessage("displayRedBlock");
 			}
 
 			//WE ONLY WANT TO SHOOT IF THERE IS NOTHING IN THE WAY
-			bool thinpoint = true;
+			bool pathClear = true;
 			for (int i = 0; i < results.Length; i ++)
 			{
 				if (results[i].transform.gameObject.tag == "stationary" || results[i].transform.gameObject.tag == "hotWall" || results[i].transform.gameObject.tag == "meltable")
 				{
-					thinpoint = false;
+					pathClear = false;
 					break;
 				}
 			}
 			
-			if (results.Length == 0 || thinpoint)
+			if (results.Length == 0 || pathClear)
 			{
 				
 				if (activeAmmo == Gun.ActiveAmmo.RedSolid)
@@ -537,7 +537,7 @@ public class Gun : MonoBehaviour
 
 	public virtual float directionVectorX()
 	{
-		return((Transform)this.player).forward.x;
+		return this.player.forward.x;
 	}
 
 	public virtual bool rightStickInUse()
@@ -627,11 +627,10 @@ public class Gun : MonoBehaviour
 			else
 				aimingDown = false;
 			((animatorScript)this.GetComponentInParent(typeof(animatorScript))) .Rotating(Vector3.right);
-			float tempFloatVar;
 			
 			float localPosz = -0.04f;
 			Vector3 newPos = gunFront.localPosition; 
-			newPos.z = tempFloatVar = localPosz; 
+			newPos.z = localPosz; 
 			gunFront.localPosition = newPos;
 		
 			((IK)this.GetComponentInParent(typeof(IK))).leftHandObj = gunFront;
@@ -639,15 +638,12 @@ public class Gun : MonoBehaviour
 
 			gunModel.eulerAngles = new Vector3(0f, 180f, inputRotation * -1);
 			
-			float tempFloatVar2;
-			
 			float localPosx = 0.065f;
 			Vector3 newPos2 = gunModel.transform.localPosition; 
-			newPos2.x = tempFloatVar2 = localPosx; 
+			newPos2.x = localPosx; 
 			gunModel.transform.localPosition = newPos2;
- 			int tempIntVar;
 			Vector3 newRot = gunBack.localEulerAngles; 
-			newRot.z = tempIntVar = 277;
+			newRot.z = 277;
 			gunBack.localEulerAngles = newRot;
 		}
 		//LEFT
@@ -658,11 +654,10 @@ public class Gun : MonoBehaviour
 			else
 				aimingDown = false;
 			((animatorScript)this.GetComponentInParent(typeof(animatorScript))) .Rotating(Vector3.left);
-			float tempFloatVar;
 			
 			float localPosz = 0.02f;
 			Vector3 newPos = gunFront.localPosition; 
-			newPos.z = tempFloatVar = localPosz; 
+			newPos.z = localPosz; 
 			gunFront.localPosition = newPos;
 			
 			((IK)this.GetComponentInParent(typeof(IK))).leftHandObj = gunBack;
@@ -670,15 +665,12 @@ public class Gun : MonoBehaviour
 			
 			gunModel.eulerAngles = new Vector3(180f, 180f, inputRotation);
 			
-			float tempFloatVar2;
-			
 			float localPosx = -0.035f;
 			Vector3 newPos2 = gunModel.transform.localPosition; 
-			newPos2.x = tempFloatVar2 = localPosx; 
+			newPos2.x = localPosx; 
 			gunModel.transform.localPosition = newPos2;
-			 			int tempIntVar;
 			Vector3 newRot = gunBack.localEulerAngles; 
-			newRot.z = tempIntVar = 100;
+			newRot.z = 100;
 			gunBack.localEulerAngles = newRot;
 		}
 		
@@ -698,11 +690,10 @@ public class Gun : MonoBehaviour
 			else
 				aimingDown = false;
 			((animatorScript)this.GetComponentInParent(typeof(animatorScript))) .Rotating(Vector3.right);
-			float tempFloatVar;
 			
 			float localPosz = -0.04f;
 			Vector3 newPos = gunFront.localPosition; 
-			newPos.z = tempFloatVar = localPosz; 
+			newPos.z = localPosz; 
 			gunFront.localPosition = newPos;
 			
 			((IK)this.GetComponentInParent(typeof(IK))).leftHandObj = gunFront;
@@ -710,15 +701,12 @@ public class Gun : MonoBehaviour
 			
 			gunModel.eulerAngles = new Vector3(0f, 180f, inputRotation * -1);
 			
-			float tempFloatVar2;
-			
 			float localPosx = 0.065f;
 			Vector3 newPos2 = gunModel.transform.localPosition; 
-			newPos2.x = tempFloatVar2 = localPosx; 
+			newPos2.x = localPosx; 
 			gunModel.transform.localPosition = newPos2;
-			int tempIntVar;
 			Vector3 newRot = gunBack.localEulerAngles; 
-			newRot.z = tempIntVar = 277;
+			newRot.z = 277;
 			gunBack.localEulerAngles = newRot;
 		}
 		//LEFT
@@ -729,11 +717,10 @@ public class Gun : MonoBehaviour
 			else
 				aimingDown = false;
 			((animatorScript)this.GetComponentInParent(typeof(animatorScript))) .Rotating(Vector3.left);
-			float tempFloatVar;
 			
 			float localPosz = 0.02f;
 			Vector3 newPos = gunFront.localPosition; 
-			newPos.z = tempFloatVar = localPosz; 
+			newPos.z = localPosz; 
 			gunFront.localPosition = newPos;
 			
 			((IK)this.GetComponentInParent(typeof(IK))).leftHandObj = gunBack;
@@ -741,15 +728,12 @@ public class Gun : MonoBehaviour
 			
 			gunModel.eulerAngles = new Vector3(180f, 180f, inputRotation);
 			
-			float tempFloatVar2;
-			
 			float localPosx = -0.035f;
 			Vector3 newPos2 = gunModel.transform.localPosition; 
-			newPos2.x = tempFloatVar2 = localPosx; 
+			newPos2.x = localPosx; 
 			gunModel.transform.localPosition = newPos2;
-			int tempIntVar;
 			Vector3 newRot = gunBack.localEulerAngles; 
-			newRot.z = tempIntVar = 100;
+			newRot.z = 100;
 			gunBack.localEulerAngles = newRot;
 		}
 		
@@ -770,7 +754,7 @@ public class Gun : MonoBehaviour
 			currentMouseInput.x = (cam.mouseX - (this.transform.parent.transform.parent).gameObject.transform.position.x);
 			currentMouseInput.y = (cam.mouseY - ((this.transform.parent.transform.parent).gameObject.transform.position.y + 0.35f));
 			currentInputRotation = Mathf.Atan(currentMouseInput.y/currentMouseInput.x);
-			currentInputRotation = currentInputRotation * 180 / 3.1415927f;
+			currentInputRotation = currentInputRotation * 180 / Mathf.PI;
 			hyp = Mathf.Sqrt(currentMouseInput.x * currentMouseInput.x + currentMouseInput.y * currentMouseInput.y);
 			normalizedInput.x = currentMouseInput.x/hyp;
 			normalizedInput.y = currentMouseInput.y/hyp;
@@ -844,7 +828,7 @@ public class Gun : MonoBehaviour
 			normalizedInput.x = currentInputX/hyp;
 			normalizedInput.y = -currentInputY/hyp;
 			currentInputRotation = Mathf.Atan2(-currentInputY,currentInputX);
-			currentInputRotation = currentInputRotation * 180 / 3.1415927f;
+			currentInputRotation = currentInputRotation * 180 / Mathf.PI;
 			setOffsets();
 			rotatePlayerAndGunFromStick((int)currentInputRotation);
 			if (UnityEngine.Input.GetButton("ControllerRB"))

@@ -101,7 +101,7 @@ public class LevelGoals : MonoBehaviour
 
 	public virtual void saveEnd()
 	{
-		int i = default(int);
+		int i = 0;
 		setWhiteCarried();
 		setSeconds();
 		if (totalShotGoalsEnabled)
@@ -160,7 +160,7 @@ public class LevelGoals : MonoBehaviour
 			secondsMedal = 1;
 			for (i = 0; i < 3; i++)
 			{
-				if (!((float)secondsGoals[i] < seconds))
+				if (!(secondsGoals[i] < seconds))
 				{
 					secondsMedal++;
 				}

@@ -26,8 +26,8 @@ public class MeltableSprite : MonoBehaviour
 		sound = (SoundController)soundObj.GetComponent(typeof(SoundController));
 		changeSpriteBaseOnGooAmount();
 		((GooExplosion)GetComponent(typeof(GooExplosion))).radius = ((GooExplosion)GetComponent(typeof(GooExplosion))).radius * gameObject.transform.localScale.y;
-		((GooExplosion)GetComponent(typeof(GooExplosion))).startingRed = (int)((float)((GooExplosion)GetComponent(typeof(GooExplosion))).startingRed * gameObject.transform.localScale.y);
-		((GooExplosion)GetComponent(typeof(GooExplosion))).startingWhite = (int)((float)((GooExplosion)GetComponent(typeof(GooExplosion))).startingWhite * gameObject.transform.localScale.y);
+		((GooExplosion)GetComponent(typeof(GooExplosion))).startingRed = (int)(((GooExplosion)GetComponent(typeof(GooExplosion))).startingRed * gameObject.transform.localScale.y);
+		((GooExplosion)GetComponent(typeof(GooExplosion))).startingWhite = (int)(((GooExplosion)GetComponent(typeof(GooExplosion))).startingWhite * gameObject.transform.localScale.y);
 		((Rigidbody2D)GetComponent(typeof(Rigidbody2D))).mass = ((Rigidbody2D)GetComponent(typeof(Rigidbody2D))).mass * (gameObject.transform.localScale.y + 0.075f);
 	}
 

@@ -134,7 +134,7 @@ public class NonPhysicsPlayerTester : MonoBehaviour
 				}
 			}
 			int damping_factor = (!this._controller.isGrounded ? this.inAirDamping : this.groundDamping);
-			this._velocity.x = Mathf.Lerp(this._velocity.x, System.Convert.ToSingle(this.normalizedHorizontalSpeed * this.runSpeed), Time.deltaTime * damping_factor);
+			this._velocity.x = Mathf.Lerp(this._velocity.x, this.normalizedHorizontalSpeed * this.runSpeed, Time.deltaTime * damping_factor);
 		}
 		else
 		{

@@ -659,10 +659,10 @@ public class SoundController : MonoBehaviour
         float dist;
         foreach (GameObject bomb in GameObject.FindGameObjectsWithTag("enemy")) {
             if (bomb.name == "bombEnemy") {
-                dist = getDistance((Vector2)bomb.transform.position);
+                dist = getDistance(bomb.transform.position);
                 if (dist < nearestBomb) {
                     if (!((bombenemy)bomb.GetComponent(typeof(bombenemy))).dead) { //check dead
-                        if (((generalEnemy)(bombenemy)bomb.GetComponent(typeof(bombenemy))).awakeCheck()) {
+                        if (((bombenemy)bomb.GetComponent(typeof(bombenemy))).awakeCheck()) {
                             nearestBomb = dist;
                         }
                     }
@@ -701,9 +701,9 @@ public class SoundController : MonoBehaviour
         float dist;
 
         for (int i = 0; i < fIndex; i++) {
-            dist = getDistance((Vector2)faucetArray[i].transform.position);
+            dist = getDistance(faucetArray[i].transform.position);
             if (dist < nearestFaucet) {
-                if ((bool)((gooGenerator)faucetArray[i].GetComponent("gooGenerator")).faucetRunning == true) {
+                if (((gooGenerator)faucetArray[i].GetComponent("gooGenerator")).faucetRunning == true) {
                    nearestFaucet = (int)dist;
                 }
             }

@@ -104,8 +104,7 @@ public class animatorScript : MonoBehaviour {
     public virtual void OnCollisionExit2D(Collision2D theCollision) {
     }
     public virtual bool isRunning(AnimatorStateInfo stateInfo) {
-        int a = stateInfo.nameHash;
-        return a == runRightHash;
+        return stateInfo.nameHash == runRightHash;
     }
     public virtual bool isIdle(AnimatorStateInfo stateInfo) {
         return stateInfo.nameHash == bashfulHash;

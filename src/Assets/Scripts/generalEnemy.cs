@@ -145,8 +145,7 @@ public class generalEnemy : MonoBehaviour
 	{
         if (playerPos != null)
         {
-            float dis = Vector2.Distance(playerPos.transform.position, transform.position);
-            return dis;
+            return Vector2.Distance(playerPos.transform.position, transform.position);
         }
         else
         {

@@ -74,14 +74,14 @@ public class gooConverter : MonoBehaviour
 
             if (direction > 0)
             {
-                other.gameObject.transform.position = ((Vector3)(other.gameObject.transform.position = new Vector3(gameObject.transform.position.x + (gameObject.transform.localScale.x * 0.85f), other.gameObject.transform.position.y, other.gameObject.transform.position.z))); // bounce particle to the right
+                other.gameObject.transform.position = new Vector3(gameObject.transform.position.x + (gameObject.transform.localScale.x * 0.85f), other.gameObject.transform.position.y, other.gameObject.transform.position.z); // bounce particle to the right
             }
             else
             {
-                other.gameObject.transform.position = ((Vector3)(other.gameObject.transform.position = new Vector3(gameObject.transform.position.x - (gameObject.transform.localScale.x * 0.85f), other.gameObject.transform.position.y, other.gameObject.transform.position.z))); // bounce particle to the left
+                other.gameObject.transform.position = new Vector3(gameObject.transform.position.x - (gameObject.transform.localScale.x * 0.85f), other.gameObject.transform.position.y, other.gameObject.transform.position.z); // bounce particle to the left
             }
 
-            other.gameObject.transform.position = ((Vector3)(other.gameObject.transform.position = new Vector3( other.gameObject.transform.position.x, gameObject.transform.position.y, other.gameObject.transform.position.z))); // align particle with the converter's height
+            other.gameObject.transform.position = new Vector3( other.gameObject.transform.position.x, gameObject.transform.position.y, other.gameObject.transform.position.z); // align particle with the converter's height
         
 
             other.gameObject.GetComponent<Rigidbody2D>().velocity = new Vector2(Xforce * direction, 0);

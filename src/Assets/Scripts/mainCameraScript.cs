@@ -26,8 +26,7 @@ public class mainCameraScript : MonoBehaviour {
 	private bool startReady;
 	public virtual void Awake (){
 		fadeObject = (SpriteRenderer)(GameObject.Find("FadeObject").GetComponent(typeof(SpriteRenderer)));
-		float zeroAlpha = 0;
-		fadeObject.color = new Color(fadeObject.color.r, fadeObject.color.g, fadeObject.color.b, zeroAlpha);
+		fadeObject.color = new Color(fadeObject.color.r, fadeObject.color.g, fadeObject.color.b, 0);
 		liquidOn = Application.HasProLicense();
 	}
 	
@@ -42,7 +41,7 @@ public class mainCameraScript : MonoBehaviour {
 			GetComponent<Camera>().cullingMask |= (1 << LayerMask.NameToLayer("MetaBalls"));
 			liquidCamera.active = false;
 		}
-		if (!((GameObject)ObjectManager.go_player == null)){
+		if (!(ObjectManager.go_player == null)){
 			transform.position = new Vector3(ObjectManager.go_player.transform.position.x, transform.position.y, transform.position.z);
 			transform.position = new Vector3(transform.position.x, ObjectManager.go_player.transform.position.y, transform.position.z);
 		}
@@ -51,7 +50,7 @@ public class mainCameraScript : MonoBehaviour {
 	}
 	
 	public virtual void FixedUpdate (){
-		if (!((GameObject)ObjectManager.go_player == null)) {
+		if (!(ObjectManager.go_player == null)) {
 			if (!locked){
 			 xDiff = (ObjectManager.go_player.transform.position.x-transform.position.x);
 			 yDiff = (ObjectManager.go_player.transform.position.y+centerOffset-transform.position.y);
@@ -70,8 +69,7 @@ public class mainCameraScript : MonoBehaviour {
 
 				if (fadeObject.color.a < 0) {
 					fadeIn = false;
-					float zeroAlpha = 0;
-					fadeObject.color = new Color(fadeObject.color.r, fadeObject.color.g, fadeObject.color.b, zeroAlpha);
+					fadeObject.color = new Color(fadeObject.color.r, fadeObject.color.g, fadeObject.color.b, 0);
 					fadeTime = fadeTimeStart;
 					startReady = true;
 				}
@@ -86,8 +84,7 @@ public class mainCameraScript : MonoBehaviour {
 
 				if (fadeObject.color.a > 1) {
 					fadeOut = false;
-					float oneAlpha = 1;
-					fadeObject.color = new Color(fadeObject.color.r, fadeObject.color.g, fadeObject.color.b, oneAlpha);
+					fadeObject.color = new Color(fadeObject.color.r, fadeObject.color.g, fadeObject.color.b, 1);
 					fadeTime = fadeTimeStart;
 					endReady = true;
 				}
@@ -97,13 +94,11 @@ public class mainCameraScript : MonoBehaviour {
 	}
 	public virtual void startFadeIn (){
 		fadeIn = true;
-		int doneAlpha = 1;
-		fadeObject.color = new Color(fadeObject.color.r, fadeObject.color.g, fadeObject.color.b, doneAlpha);
+		fadeObject.color = new Color(fadeObject.color.r, fadeObject.color.g, fadeObject.color.b, 1);
 	}
 	public virtual void startFadeOut (){
 		fadeOut = true;
-		int zeroAlpha = 0;
-		fadeObject.color = new Color(fadeObject.color.r, fadeObject.color.g, fadeObject.color.b, zeroAlpha);
+		fadeObject.color = new Color(fadeObject.color.r, fadeObject.color.g, fadeObject.color.b, 0);
 	}
 	public virtual void levelStart (){
 		fadeTime = fadeTimeStart;

@@ -6,9 +6,9 @@ public class meltableSpriteDecider : MonoBehaviour {
 	public Sprite whiteSprite;
 	private SpriteRenderer spriteRenderer;
 	public virtual void Start (){
-        spriteRenderer = (SpriteRenderer) ((Component)this).GetComponent(typeof(SpriteRenderer));
+        spriteRenderer = (SpriteRenderer) GetComponent(typeof(SpriteRenderer));
 		
-		if (((GooExplosion)((Component)this).GetComponent(typeof(GooExplosion))).startingWhite < ((GooExplosion)((Component)this).GetComponent(typeof(GooExplosion))).startingRed) {
+		if (((GooExplosion)GetComponent(typeof(GooExplosion))).startingWhite < ((GooExplosion)GetComponent(typeof(GooExplosion))).startingRed) {
 			spriteRenderer.sprite = redSprite;
 		}else{
 			spriteRenderer.sprite = whiteSprite;

@@ -22,9 +22,9 @@ public class onOffSwitch : Switchable {
 	public virtual void setSprite ( bool state ){
 		if (switchOn) {
 			if (state) {
-                ((SpriteRenderer)((Component)this).GetComponent(typeof(SpriteRenderer))).sprite = onSprite;
+                ((SpriteRenderer)GetComponent(typeof(SpriteRenderer))).sprite = onSprite;
 			} else {
-                ((SpriteRenderer)((Component)this).GetComponent(typeof(SpriteRenderer))).sprite = offSprite;
+                ((SpriteRenderer)GetComponent(typeof(SpriteRenderer))).sprite = offSprite;
 			}
 		}
 	}

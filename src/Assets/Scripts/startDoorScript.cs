@@ -36,8 +36,7 @@ public class startDoorScript : MonoBehaviour
             disablePlayer();
             
             //Get the first level door position
-            var levelStartPos = transform.position;
-            Vector3 levelStartPosDoor = levelStartPos;
+            Vector3 levelStartPosDoor = transform.position;
             levelStartPosDoor.z = 0;
 
             //Start the camera cut scene 
@@ -97,7 +96,7 @@ public class startDoorScript : MonoBehaviour
         ObjectManager.scr_playerAnim.animActive = true;
 
         //Enable gun controls and colors
-        ((Behaviour)ObjectManager.scr_gun).enabled = true;
+        ObjectManager.scr_gun.enabled = true;
         ObjectManager.scr_gun.melterEnabled = melterStatus;
         ObjectManager.scr_gun.airEnabled = airStatus;
         ObjectManager.scr_gun.vacuumEnabled = vacuumStatus;

@@ -14,7 +14,7 @@ public class startTriggerScript : MonoBehaviour {
         if (frame == 1) activeStart = false;
     }
     public void  OnTriggerEnter2D ( Collider2D other   ){
-        if ((((Component)other).gameObject.tag == "Player") && (!activeStart)) {
+        if ((other.gameObject.tag == "Player") && (!activeStart)) {
             ((mainCameraScript)GameObject.Find("Camera").GetComponent(typeof(mainCameraScript))).SendMessage("unlockCamera");
 
             ((startScript)GameObject.Find("startSeq").GetComponent(typeof(startScript))).animationStop();

@@ -4,8 +4,8 @@ using UnityEngine;
 public class suckerScript : MonoBehaviour {
 
     public void  OnTriggerEnter2D ( Collider2D other   ){
-    	if(((Component) other).gameObject.tag == "DynamicParticle"){
-    		DynamicParticle particle = (DynamicParticle)((Component) other).gameObject.GetComponent("DynamicParticle");
+    	if(other.gameObject.tag == "DynamicParticle"){
+    		DynamicParticle particle = (DynamicParticle)other.gameObject.GetComponent("DynamicParticle");
     		particle.Sucked();
     	}
     }

@@ -6,9 +6,9 @@ public class switchLightScript : MonoBehaviour {
     public Sprite offLight;
 
     public void  Start (){
-    	float scaleX = 0.4f / ((Component)transform.parent).transform.localScale.x;
+    	float scaleX = 0.4f / transform.parent.transform.localScale.x;
 		transform.localScale = new Vector3(scaleX, transform.localScale.y, transform.localScale.z);
-		float scaleY = 0.4f / ((Component)transform.parent).transform.localScale.y;
+		float scaleY = 0.4f / transform.parent.transform.localScale.y;
 		transform.localScale = new Vector3(scaleX, scaleY, transform.localScale.z);
     }
     
